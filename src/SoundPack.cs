@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class SoundPack : MonoBehaviour 
+{
+    public AudioSource Source;
+    public SoundItem[] Items;
+
+    /// <summary>
+    /// Plays the first item whose name matches and returns its length in seconds, or 0 and a
+    /// warning when none matches.
+    /// </summary>
+    public float Play(string name)
+    {
+        foreach (var clip in Items)
+        {
+            if (clip.Name == name)
+            {
+                Source.PlayOneShot(clip.Clip);
+                return clip.Clip.length;
+            }
+        }
+        Debug.LogWarning("Effect not found");
+
+        return 0;
+    }
+}
