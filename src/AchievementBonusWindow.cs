@@ -46,8 +46,8 @@ public class AchievementBonusWindow : BaseWindow {
     public override void Show() {
         base.Show();
         _reward.text = CurrencyValue.Value.ToString();
-        // Any currency other than Blue shows the gold coin.
-        _coinIcon.spriteName = CurrencyValue.Currency == CurrencyType.Blue ? "blue_coin" : "gold_coin";
+        // Any currency other than Daliton shows the gold coin.
+        _coinIcon.spriteName = CurrencyValue.Currency == Currency.Daliton ? "blue_coin" : "gold_coin";
         _coinIcon.MakePixelPerfect();
 
         // Sprite name and description key share the form "Achievement_<id>_<level>", so both

@@ -146,7 +146,7 @@ public class AchievementsSystem : MonoBehaviour
             ReportAchievement(achievement);
             // Level must be at least 1 here. A jump from 0 straight to 3 grants only the level-3
             // reward, Achievements[2].
-            ProgressSystem.AddCurrency(ProgressSystem.CurrencyConfig.Achievements[level-1], toast: false);
+            ProgressSystem.AddCurrency(ProgressSystem.CurrencyConfig.Achievements[level-1], save: false);
             
             // Saves after the level and currency change so both persist together, and before
             // listeners are notified.

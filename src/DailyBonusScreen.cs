@@ -21,7 +21,7 @@ public class DailyBonusScreen : BaseScreen
         base.Show();
         int day = Mathf.Max(1, DaysInRow);
         _reward.text = (CurrencyValue.Value*day).ToString();
-        _coinIcon.spriteName = CurrencyValue.Currency == Currency.Money ? "blue_coin" : "gold_coin";
+        _coinIcon.spriteName = CurrencyValue.Currency == Currency.Daliton ? "blue_coin" : "gold_coin";
         _coinIcon.MakePixelPerfect();
         // The description is hidden from day 4 onward.
         _description.SetActive(day < 4);

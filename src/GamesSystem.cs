@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
-using DB;
+using static DB;
 
 public class GamesSystem : MonoBehaviour
 {

@@ -9,7 +9,7 @@ public interface IStateMachine
 	MonoBehaviour Behaviour 	{ get; }
 	bool 		  IsStarted 	{ get; }
 	
-	void AddStates 	( IStateMachineState[] states );
+	void AddStates 	( params IStateMachineState[] states );
 	void AddState 	( IStateMachineState state );
 	void Transit< T > () 												where T : IStateMachineState;
 	void Transit< T, P1 >( P1 p1 ) 										where T : IStateMachineState;

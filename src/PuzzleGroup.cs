@@ -48,7 +48,7 @@ public class PuzzleGroup : MonoBehaviour
 
             bool isComplete = PuzzlesSystem.IsPuzzleComplete((GamePuzzle) puzzle);
 
-            var item = _pool.GetObject<UIIconButton>(worldPositionStays: false);
+            var item = _pool.GetObject<UIIconButton>(active: false);
             item.transform.localPosition = new Vector3(column * _itemsOffset.x - xOffset,
                 -row * _itemsOffset.y + yOffset);
             item.Id = "Puzzle_" + puzzle;

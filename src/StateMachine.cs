@@ -51,7 +51,7 @@ public class StateMachine: IStateMachine
 	/// <summary>
 	/// Add states
 	/// </summary>
-	public void AddStates(IStateMachineState[] states)
+	public void AddStates(params IStateMachineState[] states)
 	{
 		for(int i=0; i<states.Length; i++)
 			AddState(states[i]);

@@ -12,7 +12,7 @@ public class UIShopItem : MonoBehaviour {
 	private void OnClick() {
 		// Real-money items go through the store. Other items convert premium currency to regular
 		// currency after a confirmation window.
-		if (Data.type == ShopItemType.dollars || Data.type == ShopItemType.prem) {
+		if (Data.type == ShopItemType.money || Data.type == ShopItemType.prem) {
 			Debug.Log("Buy: " + Data.key);
 			Billing.Buy(OnPurchased, Data.key);
 		} else {
@@ -34,7 +34,7 @@ public class UIShopItem : MonoBehaviour {
 	// Покупку подтвердили
 	private void OnPurchased() {
 
-		if (Data.type == ShopItemType.dollars) {
+		if (Data.type == ShopItemType.money) {
 			User.Money.value += Data.value; 
 		}
 		if (Data.type == ShopItemType.prem) {

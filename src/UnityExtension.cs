@@ -75,6 +75,20 @@ public static class UnityExtension
         return list[Random.Range(0, list.Count)];
     }
 
+    /// <summary>
+    /// Puts the items in a random order, in place.
+    /// </summary>
+    public static void Shuffle<T>(this List<T> list)
+    {
+        for (int i = list.Count - 1; i > 0; i--)
+        {
+            int j = Random.Range(0, i + 1);
+            T tmp = list[i];
+            list[i] = list[j];
+            list[j] = tmp;
+        }
+    }
+
     public static T GetItemOrNull<T>(this T[] list, int index)
     {
         if (list == null || list.Length == 0 || index < 0 || index >= list.Length) return default(T);

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Game;
+using ParamSystem = Game.ParamSystem;
 
 public static class User
 {

@@ -9,6 +9,7 @@ namespace Game.Characters
         Happy,
         Exultancy,
         Depressed,
-        Verydepressed
+        Verydepressed,
+        Think
     }
 }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace Games.Game_1_2_1_2
 {
     /// <summary>

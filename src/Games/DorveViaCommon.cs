@@ -1,0 +1,2 @@
+// Imported by the games and filled by nothing.
+namespace DorveViaCommon { }

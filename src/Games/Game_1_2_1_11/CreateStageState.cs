@@ -1,0 +1,11 @@
+namespace Games.Game_1_2_1_11
+{
+    public class CreateStageState : GameState
+    {
+        public override void OnEnter()
+        {
+            base.OnEnter();
+            throw new System.NotImplementedException();
+        }
+    }
+}

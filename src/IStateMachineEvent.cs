@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for events sent to the current state of a StateMachine.
+/// </summary>
+public interface IStateMachineEvent
+{
+}
