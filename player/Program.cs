@@ -56,7 +56,7 @@ public static class Program
                     error = "commands: tap <path> | drag <path> <dx> <dy> | back | wait <seconds> | show | quit";
                     break;
             }
-            if (error != null) Console.WriteLine("! " + error);
+            if (error != null) Console.WriteLine("! " + error + "\n");
             else if (!Host.QuitRequested) Show(line.Trim());
         }
         Host.Shutdown();
@@ -65,7 +65,7 @@ public static class Program
     static void Show(string after)
     {
         Console.WriteLine(string.Format("=== {0} (t={1:0.0}s)", after, Time.time));
-        Console.Write(Host.View());
+        Console.WriteLine(Host.View());
         Console.Out.Flush();
     }
 }
