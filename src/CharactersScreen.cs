@@ -86,15 +86,18 @@ public class CharactersScreen : BaseScreen
 
     private void SwitchSex(bool isMan)
     {
-        // Changing sex, or the first visit, resets every slot to its default part and rebuilds the
-        // character model; otherwise the existing model is reused.
+        // Changing sex resets every slot to its default part; changing sex, or the first visit,
+        // rebuilds the character model; otherwise the existing model is reused.
         if (IsMan != isMan || _character == null)
         {
             IsMan = isMan;
+            if (UserCharacter.IsMan != isMan)
+            {
+                UserCharacter.Head = "head_01";
+                UserCharacter.Tors = "body_01";
+                UserCharacter.Legs = "body_01";
+            }
             UserCharacter.IsMan = isMan;
-            UserCharacter.Head = "head_01";
-            UserCharacter.Tors = "body_01";
-            UserCharacter.Legs = "body_01";
 
             if (_character != null)
             {
@@ -337,9 +340,8 @@ public class CharactersScreen : BaseScreen
         switch (selectedBody.Type)
         {
             case BodyType.Legs:
-                // Purchase needs strictly more than the price: a balance exactly equal to it opens
-                // the shop instead.
-                if (User.Money.value <= LegsPrice)
+                // A balance below the price opens the shop instead.
+                if (User.Money.value < LegsPrice)
                 {
                     ShowShopMoneyPage(isPrem: false);
                     return;
@@ -349,7 +351,7 @@ public class CharactersScreen : BaseScreen
                 selectedBody.GrantAccess();
                 break;
             case BodyType.Head:
-                if (User.PremMoney.value <= HeadPrice)
+                if (User.PremMoney.value < HeadPrice)
                 {
                     ShowShopMoneyPage(isPrem: true);
                     return;
@@ -359,7 +361,7 @@ public class CharactersScreen : BaseScreen
                 selectedBody.GrantAccess();
                 break;
             case BodyType.Tors:
-                if (User.Money.value <= TorsPrice)
+                if (User.Money.value < TorsPrice)
                 {
                     ShowShopMoneyPage(isPrem: false);
                     return;

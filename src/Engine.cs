@@ -139,7 +139,7 @@ public class Engine : MonoBehaviour
             User.TrainingGameThree.value = game.Name;
         }
 
-        // A RateTimeout of -1 (set by OnNoRate) or 0 never shows the rating window.
+        // A RateTimeout of -1 (set by OnRate and OnNoRate) or 0 never shows the rating window.
         if (User.RateTimeout.value > 0 && User.LaunchCountTotal.value >= User.RateTimeout.value)
             UI.ShowWindow("Reateme",false);
 
@@ -185,6 +185,7 @@ public class Engine : MonoBehaviour
         if(!PuzzlesSystem.GetPuzzleModel(GamePuzzle.RateTheGame).Complete)
             PuzzlesSystem.CompletePuzzle(GamePuzzle.RateTheGame);
         GoogleAnalyticsV4.instance.LogEvent("Rate", "Rate", "Rate", 0L);
+        User.RateTimeout.value = -1;
         Application.OpenURL(MarketLink);
     }
 

@@ -20,12 +20,13 @@ public class NewsPageList : UIPageList
             News[i].News = User.News[i];
         }
         SetPage(0, false);
+        UpdateButtons();
     }
 
     protected override void OnMoveEnd()
     {
         base.OnMoveEnd();
-        // Buttons are refreshed only once a page move has finished.
+        // Buttons are refreshed when the list opens and once a page move has finished.
         UpdateButtons();
     }
 

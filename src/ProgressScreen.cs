@@ -51,8 +51,6 @@ public class ProgressScreen : BaseScreen {
     public override void Show() {
         base.Show();
         _progressCategory.SetProgress(GamesSystem.GetPreviousTotalAveragePQ(), GamesSystem.GetTotalAveragePQ());
-        // Show always returns to the first page before the graphs are rebuilt.
-        SetPage(0);
         UpdateGraphs();
     }
 
@@ -65,6 +63,8 @@ public class ProgressScreen : BaseScreen {
     }
 
     protected void OnDisable() {
+        // Leaving returns to the first page, so the next Show starts there unless a page was set.
+        SetPage(0);
         UIEventListener.Get(_draggable.gameObject).onDrag -= DragHandler;
         foreach (UIIconButton item in _dateRangeButtons) {
             UIEventListener.Get(item.gameObject).onClick -= DateRangeChangeHandler;
@@ -106,10 +106,6 @@ public class ProgressScreen : BaseScreen {
             case DateRange.Monthly:
                 ShowGroupPage(_currentGroup, PQSystem.GetRange(180, false, DateRange.Monthly));
                 break;
-        }
-
-        if (_currentGroup == 0) {
-            _progressCategory.OnMainPageShow();
         }
     }
 

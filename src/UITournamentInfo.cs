@@ -71,11 +71,11 @@ public class UITournamentInfo : UIPageList {
 		}
 
 		if (Bust == null) {
-			Bust = BodyData.AttachBust(BustRoot, User.data.ava_sex == 1);
+			Bust = BodyData.AttachBust(BustRoot, winner.ava_sex == 1);
 		}
 
-		Bust.Head.Set(User.data.ava_head, User.data.ava_sex == 1);
-		Bust.Tors.Set(User.data.ava_tors, User.data.ava_sex == 1);
+		Bust.Head.Set(winner.ava_head, winner.ava_sex == 1);
+		Bust.Tors.Set(winner.ava_tors, winner.ava_sex == 1);
 		
 		Bust.PlayAnimation(global::Game.Characters.CharacterAnimation.Happy);
 		

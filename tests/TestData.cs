@@ -1,9 +1,14 @@
 using System;
 using System.IO;
+using System.Reflection;
+using Game.ParamSystem;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 /// <summary>
-/// A fresh data folder for the game (GAME_DATA_DIR) and an empty scene, for tests in process.
+/// A fresh data folder for the game (GAME_DATA_DIR) and an empty scene, for tests in process; and
+/// the real Main prefab started in it.
 /// </summary>
 public static class TestData
 {
@@ -13,6 +18,49 @@ public static class TestData
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
         Host.Reset();
+        // The game's static saved params keep what they read; a new folder must be read again.
+        foreach (var type in new[] { typeof(User), typeof(Game.Characters.UserCharacter) })
+            foreach (var field in type.GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                var param = field.GetValue(null);
+                var loaded = param == null ? null : param.GetType().BaseType.GetField("_loaded", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (loaded != null) loaded.SetValue(param, false);
+            }
+        User.News.Clear();
+        User.data = null;
+        User.SocialId = null;
         return dir;
+    }
+
+    /// <summary>Stores a guest's progress, as a previous launch would have.</summary>
+    public static void SeedProgress(Action<GameProgressModel> edit)
+    {
+        var model = new GameProgressModel();
+        model.Progress.GameStarts = 1;
+        model.Progress.InitialTimestamp = DateTime.Now.ToUnixTimestamp();
+        edit(model);
+        PlayerPrefs.SetString("GameProgress_0", JsonConvert.SerializeObject(model));
+    }
+
+    /// <summary>Puts a player record in the server stand-in's file.</summary>
+    public static void SeedServer(Game.Remote.ExtendedPlayerData record)
+    {
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "server.json"), JsonConvert.SerializeObject(new[] { record }));
+    }
+
+    public static Game.Remote.ExtendedPlayerData ServerRecord(int sid)
+    {
+        var records = JArray.Parse(File.ReadAllText(Path.Combine(Application.persistentDataPath, "server.json")));
+        foreach (var r in records)
+            if ((int)r["sid"] == sid) return r.ToObject<Game.Remote.ExtendedPlayerData>();
+        return null;
+    }
+
+    /// <summary>Instantiates the Main prefab and runs a second of frames.</summary>
+    public static GameObject StartMain()
+    {
+        var main = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Main"));
+        Host.Advance(1f);
+        return main;
     }
 }
