@@ -1,4 +1,3 @@
-using System.IO;
 using Game.ParamSystem;
 using UnityEngine;
 using Xunit;
@@ -87,13 +86,11 @@ public class EngineTests
     public void APrefabLoadsInstantiatesAndShowsItsLabels()
     {
         TestData.Fresh();
-        var dir = Path.Combine(System.AppContext.BaseDirectory, "Resources", "Test");
-        Directory.CreateDirectory(dir);
-        File.WriteAllText(Path.Combine(dir, "Card.json"),
+        var prefab = TestData.Prefab("Card",
             "{ \"name\": \"Card\", \"components\": [ { \"type\": \"UIItem\", \"fields\": { \"Id\": 4, \"_label\": \"@Title\" } }, { \"type\": \"BoxCollider\" } ]," +
             "  \"children\": [ { \"name\": \"Title\", \"components\": [ { \"type\": \"UILabel\", \"fields\": { \"text\": \"Four\" } } ] } ] }");
 
-        var card = Object.Instantiate(Resources.Load<UIItem>("Test/Card"));
+        var card = Object.Instantiate(prefab).GetComponent<UIItem>();
 
         Assert.Equal(4, card.Id);
         Assert.Same(card.transform.Find("Title").GetComponent<UILabel>(), card.Label);

@@ -56,6 +56,15 @@ public static class TestData
         return null;
     }
 
+    /// <summary>Loads a prefab written for a test, in the prefab format of DESIGN.md.</summary>
+    public static GameObject Prefab(string name, string json)
+    {
+        var dir = Path.Combine(AppContext.BaseDirectory, "Resources", "Test");
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, name + ".json"), json);
+        return Resources.Load<GameObject>("Test/" + name);
+    }
+
     /// <summary>Instantiates the Main prefab and runs a second of frames.</summary>
     public static GameObject StartMain()
     {
