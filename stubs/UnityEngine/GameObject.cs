@@ -25,6 +25,7 @@ namespace UnityEngine
             _transform = new Transform { Owner = this };
             Components.Add(_transform);
             if (!IsTemplate) Scene.Roots.Add(this);
+            Scene.Changed();
         }
 
         public Transform transform { get { return _transform; } }
@@ -59,6 +60,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(componentType, true);
             c.Owner = this;
             Components.Add(c);
+            Scene.Changed();
             Serialization.FillDefaults(c);
             var mb = c as MonoBehaviour;
             if (mb != null && activeInHierarchy) Scene.Wake(mb);
@@ -165,6 +167,7 @@ namespace UnityEngine
             _parent = parent;
             if (parent != null) parent.Children.Add(this);
             else if (!go.IsTemplate) Scene.Roots.Add(go);
+            Scene.Changed();
             if (worldPositionStays)
             {
                 position = pos;

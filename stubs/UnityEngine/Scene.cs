@@ -25,12 +25,24 @@ namespace UnityEngine
                 foreach (var go in Subtree(child.gameObject)) yield return go;
         }
 
-        /// <summary>Every scene object in hierarchy order, taken as a snapshot.</summary>
+        static List<GameObject> _objects;
+        static List<MonoBehaviour> _behaviours;
+
+        /// <summary>Called when objects or components come, go or move: the lists are made again.</summary>
+        internal static void Changed() { _objects = null; _behaviours = null; }
+
+        /// <summary>Every scene object in hierarchy order, a list that is not changed afterwards.</summary>
         internal static List<GameObject> AllObjects()
         {
+            if (_objects != null) return _objects;
             var list = new List<GameObject>();
             foreach (var root in Roots.ToArray()) list.AddRange(Subtree(root));
-            return list;
+            return _objects = list;
+        }
+
+        static List<MonoBehaviour> AllBehaviours()
+        {
+            return _behaviours ?? (_behaviours = Behaviours(AllObjects()));
         }
 
         internal static List<MonoBehaviour> Behaviours(IEnumerable<GameObject> objects)
@@ -153,6 +165,7 @@ namespace UnityEngine
                 }
                 if (go.transform.parent != null) go.transform.parent.Children.Remove(go.transform);
                 Roots.Remove(go);
+                Changed();
                 foreach (var o in objects)
                 {
                     o.IsDestroyed = true;
@@ -171,6 +184,7 @@ namespace UnityEngine
                     if (mb.Awoken) Call(mb, "OnDestroy");
                 }
                 comp.gameObject.Components.Remove(comp);
+                Changed();
             }
             obj.IsDestroyed = true;
         }
@@ -183,7 +197,7 @@ namespace UnityEngine
             var answers = _nextFrame;
             _nextFrame = new List<Action>();
             foreach (var answer in answers) answer();
-            foreach (var mb in Behaviours(AllObjects()))
+            foreach (var mb in AllBehaviours())
             {
                 if (!mb.Started && mb.Awoken && mb.enabled && !mb.IsDestroyed && mb.gameObject.activeInHierarchy)
                 {
@@ -204,15 +218,16 @@ namespace UnityEngine
 
         static void RunMessage(string name)
         {
-            foreach (var mb in Behaviours(AllObjects()))
+            foreach (var mb in AllBehaviours())
                 if (mb.Started && mb.enabled && !mb.IsDestroyed && mb.gameObject.activeInHierarchy) Call(mb, name);
         }
 
         static void RunCoroutines(bool endOfFrame)
         {
-            foreach (var mb in Behaviours(AllObjects()))
-                foreach (var co in mb.Coroutines.ToArray())
-                    if (co.Ready(endOfFrame)) co.Step();
+            foreach (var mb in AllBehaviours())
+                if (mb.Coroutines.Count > 0)
+                    foreach (var co in mb.Coroutines.ToArray())
+                        if (co.Ready(endOfFrame)) co.Step();
         }
 
         /// <summary>Sends OnApplicationQuit to every behaviour and empties the scene.</summary>
@@ -226,6 +241,7 @@ namespace UnityEngine
         {
             foreach (var root in Roots.ToArray()) DestroyNow(root);
             Roots.Clear();
+            Changed();
             _destroyQueue.Clear();
             _nextFrame.Clear();
         }

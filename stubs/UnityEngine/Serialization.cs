@@ -124,6 +124,7 @@ namespace UnityEngine
                 if (clone is GameObject) ((GameObject)clone).IsTemplate = false;
             if (parent != null) copy.transform.SetParent(parent, false);
             else Scene.Roots.Add(copy);
+            Scene.Changed();
             if (copy.activeInHierarchy) Scene.Activate(copy);
             return map[original];
         }
