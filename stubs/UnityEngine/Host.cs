@@ -101,8 +101,8 @@ namespace UnityEngine
         }
 
         /// <summary>What the screen shows: each active object with a text, a sprite or a collider,
-        /// in hierarchy order, as its path, its text in quotes, its sprite and [tap] where it takes
-        /// taps.</summary>
+        /// in hierarchy order, as its path, its text in quotes, its sprite, [tap] where it takes
+        /// taps, and then a colour, flip or turn it shows (Looks).</summary>
         public static string View()
         {
             var sb = new StringBuilder();
@@ -115,9 +115,25 @@ namespace UnityEngine
                 if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) line.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
                 if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) line.Add("<" + sprite.spriteName + ">");
                 if (TakesTaps(go)) line.Add("[tap]");
+                if (line.Count > 0) line.AddRange(Looks(label, sprite, go.transform));
                 if (line.Count > 0) sb.AppendLine(PathOf(go) + "  " + string.Join(" ", line));
             }
             return sb.ToString();
+        }
+
+        /// <summary>What a shown widget looks like beyond its text and sprite, where it matters to
+        /// the player: a colour other than white, a flipped sprite, a turned object.</summary>
+        static IEnumerable<string> Looks(UILabel label, UISprite sprite, Transform t)
+        {
+            if (label != null && label.enabled && !string.IsNullOrEmpty(label.text) && label.color.ToString() != "#FFFFFF")
+                yield return "text-color=" + label.color;
+            if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
+            {
+                if (sprite.color.ToString() != "#FFFFFF") yield return "sprite-color=" + sprite.color;
+                if (sprite.flip != UIBasicSprite.Flip.Nothing) yield return "flip=" + sprite.flip;
+            }
+            var angle = Mathf.RoundToInt(t.localRotation.eulerAngles.z) % 360;
+            if (angle != 0) yield return "angle=" + (angle > 180 ? angle - 360 : angle);
         }
 
         /// <summary>Ends the run as Unity's player does: OnApplicationQuit, PlayerPrefs saved.</summary>
