@@ -101,8 +101,8 @@ namespace UnityEngine
         }
 
         /// <summary>What the screen shows: each active object with a text, a sprite or a collider,
-        /// in hierarchy order, as its path, its text in quotes, its sprite and [tap] where it takes
-        /// taps.</summary>
+        /// in hierarchy order, as its path, its text in quotes, its sprite, [tap] where it takes
+        /// taps and (x,y), its local position, where it carries a ViewPosition.</summary>
         public static string View()
         {
             var sb = new StringBuilder();
@@ -115,6 +115,8 @@ namespace UnityEngine
                 if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) line.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
                 if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) line.Add("<" + sprite.spriteName + ">");
                 if (TakesTaps(go)) line.Add("[tap]");
+                if (line.Count > 0 && go.GetComponent<ViewPosition>() != null)
+                    line.Add(string.Format("({0},{1})", Mathf.RoundToInt(go.transform.localPosition.x), Mathf.RoundToInt(go.transform.localPosition.y)));
                 if (line.Count > 0) sb.AppendLine(PathOf(go) + "  " + string.Join(" ", line));
             }
             return sb.ToString();
@@ -142,4 +144,8 @@ namespace UnityEngine
             QuitRequested = false;
         }
     }
+
+    /// <summary>Stand-in only: the text view prints the local position of an object that carries
+    /// it, for boards whose meaning lies in where things stand (a number beside its picture).</summary>
+    public sealed class ViewPosition : MonoBehaviour { }
 }
