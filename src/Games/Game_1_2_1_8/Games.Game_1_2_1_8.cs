@@ -426,6 +426,8 @@ namespace Games.Game_1_2_1_8
             base.OnExit();
 
             _gameboardPanel.Close();
+            foreach (var item in _game.Items)
+                item.gameObject.SetActive(false);
 
             _memorizePanel.NextEvent -= _memorizePanel_NextEvent;
             _memorizePanel.CloseSequenceFinishEvent -= _memorizePanel_CloseSequenceFinishEvent;
@@ -477,7 +479,7 @@ namespace Games.Game_1_2_1_8
 
             // The order is shuffled only for the first answer of a stage. Later re-entries keep
             // _current and the existing order.
-            if (_game.Progress == 0)
+            if (_game.Progress == 0 || _game.IsLastLevelDown)
             {
                 _current = 0;
                 RandomizeItems();
