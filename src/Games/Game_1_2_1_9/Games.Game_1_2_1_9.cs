@@ -88,9 +88,7 @@ namespace Games.Game_1_2_1_9
         {
             base.StartGame();
 
-            FirstTimePlay = true;
             Items = new List<UIItem>();
-            CurrentItems = new List<int>();
 
             var states = new IStateMachineState[]
             {
@@ -106,6 +104,8 @@ namespace Games.Game_1_2_1_9
         public override void RunGame()
         {
             base.RunGame();
+            FirstTimePlay = true;
+            CurrentItems = new List<int>();
             // Each run starts eligible for the bonus. The flag is public, so other code can clear
             // it, for example on an error.
             IsBonusValid = true;

@@ -70,9 +70,10 @@ namespace Games.Game_1_2_1_9 {
                 }
             }
             rnd.Shuffle();
-            // Dropping the last pick can leave fewer than _repeat carried items, yet _repeat
-            // correct taps are still required to win.
+            // Dropping the last pick can leave fewer than _repeat carried items; _repeat is cut to
+            // them, as _repeat correct taps are required to win.
             _game.CurrentItems.Remove(_lastItem);
+            _repeat = Mathf.Min(_repeat, _game.CurrentItems.Count);
             while (_game.CurrentItems.Count > _repeat) {
                 _game.CurrentItems.RemoveAt(Random.Range(0, _game.CurrentItems.Count));
             }
