@@ -72,6 +72,7 @@ namespace Games.Game_1_2_1_5
             {
                 _isComplete = true;
                 _isValidAnswer = false;
+                _game.StageFailed();
 
                 Complete();
             }
