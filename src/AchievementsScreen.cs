@@ -85,8 +85,8 @@ public class AchievementsScreen : BaseScreen
         Dictionary<string, AchievementModel> achievementList = AchievementsSystem.GetAchievementModels();
         AchievementModel achievement = achievementList.ContainsKey(achievementId) ? achievementList[achievementId] : null;
         // The description shown is for the next level to unlock, one above the current level, or
-        // level 1 when none is earned yet.
-        int value = achievement != null ? achievement.Level + 1 : 1;
+        // level 1 when none is earned yet; at the last level, 4, its own.
+        int value = achievement != null ? Mathf.Min(achievement.Level + 1, 4) : 1;
 
         _info.gameObject.SetActive(true);
         _info.text = Localization.Get(achievementId + "_" + value + "_Desc");

@@ -112,11 +112,11 @@ public class UITournamentInfo : UIPageList {
 		PlayerScore.text = serverData.score.ToString();
 
 		// The entry price grows with each attempt: attempt n costs 10n [D]. From the 11th attempt
-		// the label shows only (n-10) [G], although OnParticipate charges both currencies.
+		// the label adds (n-10) [G], as OnParticipate charges both currencies.
 		int attempt = serverData.attempts + 1;
 		PriceLabel.text = (attempt*10) + " [D]";
 		if (attempt > 10) {
-			PriceLabel.text = "  " + (attempt-10) + " [G]";
+			PriceLabel.text += "  " + (attempt-10) + " [G]";
 		}
 
 		_nextPage = Time.time + 7f;
