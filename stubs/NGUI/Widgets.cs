@@ -26,6 +26,7 @@ public class UIWidget : UIRect
     public override float alpha { get { return color.a; } set { color.a = value; } }
     public virtual Vector4 border { get; set; }
     public virtual Texture mainTexture { get; set; }
+    public virtual Material material { get; set; }
     public virtual void MakePixelPerfect() { }
 }
 

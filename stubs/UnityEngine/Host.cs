@@ -100,9 +100,9 @@ namespace UnityEngine
             return parent == null ? name : PathOf(parent.gameObject) + "/" + name;
         }
 
-        /// <summary>What the screen shows: each active object with a text, a sprite or a collider,
-        /// in hierarchy order, as its path, its text in quotes, its sprite and [tap] where it takes
-        /// taps.</summary>
+        /// <summary>What the screen shows: each active object with a text, a sprite, a texture or a
+        /// collider, in hierarchy order, as its path, its text in quotes, its sprite (a texture as
+        /// &lt;texture/material&gt;) and [tap] where it takes taps.</summary>
         public static string View()
         {
             var sb = new StringBuilder();
@@ -114,6 +114,9 @@ namespace UnityEngine
                 var line = new List<string>();
                 if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) line.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
                 if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) line.Add("<" + sprite.spriteName + ">");
+                var texture = go.GetComponent<UITexture>();
+                if (texture != null && texture.enabled && texture.mainTexture != null && !string.IsNullOrEmpty(texture.mainTexture.name))
+                    line.Add("<" + texture.mainTexture.name + (texture.material != null ? "/" + texture.material.name : "") + ">");
                 if (TakesTaps(go)) line.Add("[tap]");
                 if (line.Count > 0) sb.AppendLine(PathOf(go) + "  " + string.Join(" ", line));
             }

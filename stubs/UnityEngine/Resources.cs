@@ -67,6 +67,9 @@ namespace UnityEngine
                         ? root : root.GetComponent(systemTypeInstance);
                 }
             }
+            // Art is blank: a texture or a material loads as a blank one that keeps its name.
+            if (found == null && (systemTypeInstance == typeof(Texture) || systemTypeInstance == typeof(Texture2D) || systemTypeInstance == typeof(Material)))
+                found = systemTypeInstance == typeof(Material) ? (Object)new Material { name = Path.GetFileName(path) } : new Texture2D(1, 1) { name = Path.GetFileName(path) };
             _cache[key] = found;
             return found;
         }
