@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Games.Game_1_2_1_11
 {
     /// <summary>
-    /// Result panel for the coin search: thumbs plus the open and close animations.
+    /// Result panel for the chase: thumbs plus the open and close animations.
     /// </summary>
     public class PlayPanel : GamePanel
     {

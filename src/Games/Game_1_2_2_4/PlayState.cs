@@ -1,11 +1,112 @@
+using UnityEngine;
+
 namespace Games.Game_1_2_2_4
 {
+    /// <summary>
+    /// Waits for one tap on the grid; any tap ends the stage, and the pair is shown with its
+    /// secondary mask.
+    /// </summary>
     public class PlayState : GameState
     {
+        private GameController _game;
+        private PlayPanel _playPanel;
+        private GameboardPanel _gameboardPanel;
+
+        private bool _isValidAnswer;
+        private bool _isComplete;
+
         public override void OnEnter()
-        {
+        {            
             base.OnEnter();
-            throw new System.NotImplementedException();
+            _game = Game as GameController;
+            _infoPanel.UpdateDescription($"{Game.GameName}_Info_1");
+            _isComplete = false;
+            
+            _playPanel = Game.Canvas.GetPanel<PlayPanel>();            
+            _playPanel.HideThumbs();
+            _playPanel.CloseSequenceFinishEvent += _playPanel_CloseSequenceFinishEvent;
+            _playPanel.Open();
+
+            _gameboardPanel = Game.Canvas.GetPanel<GameboardPanel>();
+            _gameboardPanel.ChooseItemEvent += _gameboardPanel_ChooseItemEvent;
+            _gameboardPanel.Open();
+
+            foreach (var item in _game.Items)
+            {                
+                item.gameObject.SetActive(true);
+                item.IsPrimaryVisible = true;
+                item.IsSecondaryVisible = false;
+            }
+
+            _playPanel.PlayOpenSequence();
+        }
+
+        public override void OnExit()
+        {
+            base.OnExit();
+            
+            _playPanel.CloseSequenceFinishEvent -= _playPanel_CloseSequenceFinishEvent;
+            _gameboardPanel.ChooseItemEvent -= _gameboardPanel_ChooseItemEvent;
+            
+            _playPanel.Close();
+            _gameboardPanel.Close();
+        }
+
+        private void _gameboardPanel_ChooseItemEvent(UIItem selectedItem)
+        {
+            if (!_isComplete)
+            {
+                selectedItem.GetComponent<BoxCollider>().enabled = false;
+
+                _isValidAnswer = selectedItem.Id == 1;
+                _infoPanel.PlayClickSound(_isValidAnswer);
+
+                // The pair is shown either way.
+                foreach (var item in _game.Items)
+                {                  
+                    if (item.Id == 1)
+                        item.IsSecondaryVisible = true;
+                }
+
+                if (_isValidAnswer)
+                {                    
+                    _game.StageSuccess();
+                    _isComplete = true;
+                }
+                else
+                {
+                    _game.StageFailed();
+                    _isComplete = true;
+                }
+                
+                if (_isComplete)
+                {
+                    // Leaves time for the shown pair to be seen before the stage closes.
+                    LeanTween.delayedCall(0.5f, () =>
+                    {
+                        Complete();
+                    });
+                }
+            }
+        }        
+
+        private void Complete()
+        {
+            if (!_isValidAnswer || _game.IsTimerOver)
+            {
+                _infoPanel.PlayCompleteSound(_isValidAnswer, 0.25f);
+                _playPanel.ShowThumb(_isValidAnswer);
+                _playPanel.PlayCloseSequence();
+            }
+            else
+            {                
+                StateMachine.Transit<EndStageState>();
+            }            
+        }
+
+        private void _playPanel_CloseSequenceFinishEvent()
+        {
+            StateMachine.Transit<EndStageState>();
         }
     }
 }
