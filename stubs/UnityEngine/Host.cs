@@ -100,10 +100,10 @@ namespace UnityEngine
             return parent == null ? name : PathOf(parent.gameObject) + "/" + name;
         }
 
-        /// <summary>What the screen shows: each active object with a text, a sprite or a collider,
-        /// in hierarchy order, as its path, its text in quotes, its sprite, [tap] where it takes
-        /// taps, (x,y), its local position, where it carries a ViewPosition, and then a colour,
-        /// flip or turn it shows (Looks).</summary>
+        /// <summary>What the screen shows: each active object with a text, a sprite, a texture or a
+        /// collider, in hierarchy order, as its path, its text in quotes, its sprite (a texture as
+        /// &lt;texture/material&gt;), [tap] where it takes taps, (x,y), its local position, where it
+        /// carries a ViewPosition, and then a colour, flip or turn it shows (Looks).</summary>
         public static string View()
         {
             var sb = new StringBuilder();
@@ -115,6 +115,9 @@ namespace UnityEngine
                 var line = new List<string>();
                 if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) line.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
                 if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) line.Add("<" + sprite.spriteName + ">");
+                var texture = go.GetComponent<UITexture>();
+                if (texture != null && texture.enabled && texture.mainTexture != null && !string.IsNullOrEmpty(texture.mainTexture.name))
+                    line.Add("<" + texture.mainTexture.name + (texture.material != null ? "/" + texture.material.name : "") + ">");
                 if (TakesTaps(go)) line.Add("[tap]");
                 if (line.Count > 0 && go.GetComponent<ViewPosition>() != null)
                     line.Add(string.Format("({0},{1})", Mathf.RoundToInt(go.transform.localPosition.x), Mathf.RoundToInt(go.transform.localPosition.y)));
