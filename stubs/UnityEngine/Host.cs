@@ -101,8 +101,8 @@ namespace UnityEngine
         }
 
         /// <summary>What the screen shows: each active object with a text, a sprite or a collider,
-        /// in hierarchy order, as its path, its text in quotes, its sprite and [tap] where it takes
-        /// taps.</summary>
+        /// in hierarchy order, as its path, its text in quotes, its sprite, [tap] where it takes
+        /// taps, then its colour, position and turn where they are not the defaults.</summary>
         public static string View()
         {
             var sb = new StringBuilder();
@@ -112,12 +112,25 @@ namespace UnityEngine
                 var label = go.GetComponent<UILabel>();
                 var sprite = go.GetComponent<UISprite>();
                 var line = new List<string>();
-                if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) line.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
-                if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) line.Add("<" + sprite.spriteName + ">");
+                UIWidget shown = null;
+                if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) { line.Add("\"" + label.text.Replace("\n", "\\n") + "\""); shown = label; }
+                if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) { line.Add("<" + sprite.spriteName + ">"); shown = sprite; }
                 if (TakesTaps(go)) line.Add("[tap]");
+                if (line.Count > 0) line.AddRange(Looks(go, shown));
                 if (line.Count > 0) sb.AppendLine(PathOf(go) + "  " + string.Join(" ", line));
             }
             return sb.ToString();
+        }
+
+        /// <summary>What the eye sees besides: the shown sprite's (else label's) colour when it is
+        /// not white, the local position when it is not zero, the turn about z when there is one.</summary>
+        static IEnumerable<string> Looks(GameObject go, UIWidget shown)
+        {
+            if (shown != null && ColorUtility.ToHtmlStringRGB(shown.color) != "FFFFFF") yield return "#" + ColorUtility.ToHtmlStringRGB(shown.color);
+            var p = go.transform.localPosition;
+            if (p != Vector3.zero) yield return string.Format(System.Globalization.CultureInfo.InvariantCulture, "at {0},{1}", Math.Round(p.x, 1) + 0.0, Math.Round(p.y, 1) + 0.0);
+            var r = Mathf.RoundToInt(go.transform.localEulerAngles.z) % 360;
+            if (r != 0) yield return "rot " + r;
         }
 
         /// <summary>Ends the run as Unity's player does: OnApplicationQuit, PlayerPrefs saved.</summary>
