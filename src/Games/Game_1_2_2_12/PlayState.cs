@@ -64,13 +64,16 @@ namespace Games.Game_1_2_2_12
             _gameboardPanel.ReleasePools();
             _items = new List<CharacterItem>();
 
-            _colorIdx = 0;
-            _colorIds = new List<int>();
-            for (int i = 0; i < _playPanel.PrimaryColors.Length; i++)
+            if (_colorIds == null)
             {
-                _colorIds.Add(i);
+                _colorIdx = 0;
+                _colorIds = new List<int>();
+                for (int i = 0; i < _playPanel.PrimaryColors.Length; i++)
+                {
+                    _colorIds.Add(i);
+                }
+                _colorIds.Shuffle();
             }
-            _colorIds.Shuffle();
 
             // Top-left cell of a 4-column, 5-row grid centred on the panel: x is -1.5 offsets, y
             // is +2 offsets, so the columns run -1.5 to +1.5 and the rows +2 to -2.
