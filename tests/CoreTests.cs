@@ -75,4 +75,88 @@ public class CoreTests
         Assert.Equal(2, User.LaunchCountTotal.value);
         Assert.False(GameObject.Find("Reateme") != null);
     }
+
+    [Fact]
+    public void TheProgressPageChosenOnTheGameOverPanelIsTheOneShown()
+    {
+        TestData.Fresh();
+        TestData.StartMain();
+        GameScreen.StartGame("Game_1_2_1_2", GameType.Training);
+        var game = UnityEngine.Object.FindObjectOfType<Games.Game>();
+        game.Canvas.GetPanel<Games.GameOverPanel>().ShowProgressScreenExecute(GameKind.Attention);
+
+        Assert.Equal(-GameObject.Find("Progress/Pages/Attention").transform.localPosition.x, GameObject.Find("Progress/Pages").transform.localPosition.x, 1);
+    }
+
+    [Fact]
+    public void TheFirstProgressPageShowsItsFirstTooltipOnly()
+    {
+        TestData.Fresh();
+        TestData.StartMain();
+        UI.ShowScreen("Progress");
+
+        Assert.Contains("\"Tutorial_" + (int)GameTutorial.YourNextTarget + "\"", Host.View());
+        Assert.False(TutorialSystem.IsCompleteTutorial(GameTutorial.TapButtonToShare));
+    }
+
+    [Fact]
+    public void TheTournamentBustIsTheWinners()
+    {
+        TestData.Fresh();
+        TestData.SeedServer(new Game.Remote.ExtendedPlayerData
+        {
+            sid = 7, name = "Ann", ava_sex = 0, ava_head = "head_05", ava_tors = "body_04",
+            tournament = new Game.Remote.TournamentData { score = 120 }
+        });
+        TestData.StartMain();
+        UI.ShowScreen("TournamentScreen");
+        Host.Frame();
+
+        var view = Host.View();
+        Assert.Contains("\"Ann\"", view);
+        Assert.Contains("<w_head_05>", view);
+        Assert.Contains("<w_body_04>", view);
+    }
+
+    [Fact]
+    public void TheCharacterKeepsItsPartsOnTheFirstShowAndSellsAPartForExactlyItsPrice()
+    {
+        TestData.Fresh();
+        TestData.SeedProgress(m =>
+        {
+            m.Dalitons = CharactersScreen.LegsPrice;
+            m.Character.Head = "head_03";
+            m.Character.Access = new System.Collections.Generic.List<string> { "m_Head_head_03" };
+            m.Puzzles["Puzzle_" + (int)GamePuzzle.ChangeTheImage] = new PuzzleModel { Complete = true };
+        });
+        TestData.StartMain();
+        UI.ShowScreen("Characters");
+        Assert.Equal("head_03", UserCharacter.Head);
+        Assert.Contains("<m_head_03>", Host.View());
+
+        Host.Tap("Characters/Sections/Legs");
+        Host.Tap("Characters/Pages/Page1/Part2");
+        Host.Tap("Characters/Buy");
+        Assert.Equal("Characters", UI.CurrentScreen.Name);
+        Assert.Equal("body_02", UserCharacter.Legs);
+        Assert.Equal(0, User.Money.value);
+
+        PlayerPrefs.Save();
+        Host.Reset();
+        TestData.StartMain();
+        Assert.Equal("body_02", UserCharacter.Legs);
+        Assert.True(UserCharacter.IsAccess("m_Legs_body_02"));
+    }
+
+    [Fact]
+    public void TheNewsButtonsFitTheFirstItemWhenTheNewsOpen()
+    {
+        TestData.Fresh();
+        TestData.StartMain();
+        User.News.Add(new Game.Remote.News { id = 5, caption = "Site", @event = Game.Remote.NewsEvent.OpenUrl, param = "https://example.org" });
+        UI.ShowScreen("News");
+
+        Assert.True(GameObject.Find("News/List/Open") != null);
+        Assert.True(GameObject.Find("News/List/Share") == null);
+    }
 }
