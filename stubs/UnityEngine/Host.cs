@@ -101,12 +101,12 @@ namespace UnityEngine
         }
 
         /// <summary>What the screen shows: each active object with a text, a sprite or a collider,
-        /// in hierarchy order, as its path, its text in quotes, its sprite and [tap] where it takes
-        /// taps.</summary>
+        /// in hierarchy order with siblings as the eye reads them (top to bottom, then left to right),
+        /// as its path, its text in quotes, its sprite and [tap] where it takes taps.</summary>
         public static string View()
         {
             var sb = new StringBuilder();
-            foreach (var go in Scene.AllObjects())
+            foreach (var go in Scene.Roots.ToArray().SelectMany(ReadingOrder))
             {
                 if (!go.activeInHierarchy) continue;
                 var label = go.GetComponent<UILabel>();
@@ -118,6 +118,13 @@ namespace UnityEngine
                 if (line.Count > 0) sb.AppendLine(PathOf(go) + "  " + string.Join(" ", line));
             }
             return sb.ToString();
+        }
+
+        static IEnumerable<GameObject> ReadingOrder(GameObject go)
+        {
+            yield return go;
+            foreach (var child in go.transform.Children.ToArray().OrderByDescending(c => Math.Round(c.localPosition.y)).ThenBy(c => Math.Round(c.localPosition.x)))
+                foreach (var below in ReadingOrder(child.gameObject)) yield return below;
         }
 
         /// <summary>Ends the run as Unity's player does: OnApplicationQuit, PlayerPrefs saved.</summary>
