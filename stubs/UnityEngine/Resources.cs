@@ -164,7 +164,7 @@ namespace UnityEngine
                     return Resources.Load(s.Substring(s.StartsWith("$Resources/") ? 11 : 1), type);
                 if (type == typeof(Color) && s.StartsWith("#"))
                 {
-                    Func<int, float> c = i => i + 2 <= s.Length - 1 ? Convert.ToInt32(s.Substring(i, 2), 16) / 255f : 1f;
+                    Func<int, float> c = i => i + 2 <= s.Length ? Convert.ToInt32(s.Substring(i, 2), 16) / 255f : 1f;
                     return new Color(c(1), c(3), c(5), c(7));
                 }
             }
