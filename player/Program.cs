@@ -64,7 +64,10 @@ public static class Program
 
     static void Show(string after)
     {
-        Console.WriteLine(string.Format("=== {0} (t={1:0.0}s)", after, Time.time));
+        // The header also goes to the log, which tells what each log line came after.
+        var header = string.Format("=== {0} (t={1:0.0}s)", after, Time.time);
+        Console.Error.WriteLine(header);
+        Console.WriteLine(header);
         Console.WriteLine(Host.View());
         Console.Out.Flush();
     }

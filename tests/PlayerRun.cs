@@ -63,7 +63,12 @@ public class PlayerRun
     }
 
     Process _process;
-    System.Threading.Tasks.Task<string> _errors;
+    readonly List<string> _log = new List<string>();
+    int _screens, _loggedScreens;
+
+    /// <summary>What the program has logged (standard error) up to the last screen read; the
+    /// start also logs each screen's header line.</summary>
+    public string Log { get { lock (_log) return string.Join("\n", _log); } }
 
     /// <summary>Starts the program and returns its first screen.</summary>
     public string Start()
@@ -74,7 +79,19 @@ public class PlayerRun
         };
         info.Environment["GAME_DATA_DIR"] = DataDir;
         _process = Process.Start(info);
-        _errors = _process.StandardError.ReadToEndAsync();
+        _log.Clear();
+        _screens = _loggedScreens = 0;
+        _process.ErrorDataReceived += (sender, e) =>
+        {
+            if (e.Data == null) return;
+            lock (_log)
+            {
+                _log.Add(e.Data);
+                if (e.Data.StartsWith("=== ")) _loggedScreens++;
+                System.Threading.Monitor.PulseAll(_log);
+            }
+        };
+        _process.BeginErrorReadLine();
         Output = "";
         return ReadScreen();
     }
@@ -93,6 +110,12 @@ public class PlayerRun
         string line;
         while ((line = _process.StandardOutput.ReadLine()) != null && line != "") lines.Add(line);
         var screen = string.Join("\n", lines);
+        if (screen.StartsWith("=== "))
+        {
+            _screens++;
+            lock (_log)
+                while (_loggedScreens < _screens && System.Threading.Monitor.Wait(_log, 10000)) { }
+        }
         Output += screen + "\n\n";
         File.WriteAllText(Path.Combine(DataDir, "screens.txt"), Output);
         return screen;
@@ -103,8 +126,9 @@ public class PlayerRun
     {
         _process.StandardInput.Close();
         _process.StandardOutput.ReadToEnd();
-        if (!_process.WaitForExit(60000)) _process.Kill();
-        File.WriteAllText(Path.Combine(DataDir, "log.txt"), _errors.Result);
+        if (_process.WaitForExit(60000)) _process.WaitForExit();
+        else _process.Kill();
+        File.WriteAllText(Path.Combine(DataDir, "log.txt"), Log);
         _process.Dispose();
     }
 

@@ -1,6 +1,6 @@
 // Stand-ins for Unity's devices and media: colliders, legacy Animation clips timed on the simulated
-// clock, Animator, audio (play state only), cameras and textures (a blank image) and the Android
-// Java bridge (each call logged).
+// clock, Animator, audio (play state, each Play logged), cameras and textures (a blank image) and
+// the Android Java bridge (each call logged).
 using System;
 using System.IO;
 
@@ -70,7 +70,7 @@ namespace UnityEngine
         public float volume = 1f;
         float _end = -1f;
         public bool isPlaying { get { return Time.time < _end; } }
-        public void Play() { _end = Time.time + (clip != null ? clip.length : 0f); }
+        public void Play() { _end = Time.time + (clip != null ? clip.length : 0f); Debug.Log("AudioSource: " + name + " plays"); }
         public void Stop() { _end = -1f; }
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
