@@ -80,6 +80,7 @@ namespace Games.Game_1_2_1_1
                 _buttons[i].Id = answers[i];
                 _buttons[i].SetLabelText(_buttons[i].Id.ToString());
                 _buttons[i].SetLabelColor(colors[i]);
+                _buttons[i].gameObject.SetActive(true);
             }
 
             colors.Clear();
