@@ -54,6 +54,9 @@ namespace Games.Game_1_2_1_4
 
             var itemsLeft = _game.StageConfig.NotesCount;
 
+            foreach (var item in _gameboardPanel.Items)
+                item.gameObject.SetActive(false);
+
             for (int i = 0; i < rows; i++)
             {
                 var row = y - i * _gameboardPanel.ItemsOffset.y;
