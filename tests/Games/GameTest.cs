@@ -40,4 +40,19 @@ public static class GameTest
     {
         return Items(screen, tail).First(i => i.Key.EndsWith(tail)).Value;
     }
+
+    /// <summary>Checks the game-over panel shows the run's score as points and first result,
+    /// leaves the game, quits, and checks the saved progress: one completion, PQ = score over
+    /// the reference score.</summary>
+    public static void GameOver(PlayerRun run, string screen, string game, int score, int reference)
+    {
+        Assert.Equal("Points: " + score, Text(screen, "GameOver/Score"));
+        Assert.Equal(score.ToString(), Text(screen, "GameOver/Results/Score1"));
+        run.Send("tap GameOver/Back");
+        run.Quit();
+
+        var model = run.Progress().Games[game];
+        Assert.Equal(1, model.Completions);
+        Assert.Equal((float)score / reference, model.PQ, 3);
+    }
 }

@@ -61,14 +61,6 @@ public class Game_1_2_1_11Tests
         screen = run.Send("wait 60");
         Assert.Equal("00:00", GameTest.Text(screen, "Info/Timer"));
         screen = Follow(run, screen, trail, true);
-        Assert.Equal("Points: 40", GameTest.Text(screen, "GameOver/Score"));
-        Assert.Equal("40", GameTest.Text(screen, "GameOver/Results/Score1"));
-        run.Send("tap GameOver/Back");
-        run.Quit();
-
-        var model = run.Progress().Games["Game_1_2_1_11"];
-        Assert.True(model.Purchased);
-        Assert.Equal(1, model.Completions);
-        Assert.Equal(40f / 100f, model.PQ, 3);
+        GameTest.GameOver(run, screen, "Game_1_2_1_11", 40, 100);
     }
 }

@@ -51,13 +51,6 @@ public class Game_1_2_1_1Tests
         // The memorise time runs out with the run's; the question waits for its answer.
         var row = Row(screen);
         screen = Recall(run, row, run.Send("wait 60"), true);
-        Assert.Equal("Points: 40", GameTest.Text(screen, "GameOver/Score"));
-        Assert.Equal("40", GameTest.Text(screen, "GameOver/Results/Score1"));
-        run.Send("tap GameOver/Back");
-        run.Quit();
-
-        var model = run.Progress().Games["Game_1_2_1_1"];
-        Assert.Equal(1, model.Completions);
-        Assert.Equal(40f / 100f, model.PQ, 3);
+        GameTest.GameOver(run, screen, "Game_1_2_1_1", 40, 100);
     }
 }

@@ -34,13 +34,6 @@ public class Game_1_2_1_3Tests
 
         run.Send("wait 60");
         screen = PlayStage(run, screen, true);
-        Assert.Equal("Points: 40", GameTest.Text(screen, "GameOver/Score"));
-        Assert.Equal("40", GameTest.Text(screen, "GameOver/Results/Score1"));
-        run.Send("tap GameOver/Back");
-        run.Quit();
-
-        var model = run.Progress().Games["Game_1_2_1_3"];
-        Assert.Equal(1, model.Completions);
-        Assert.Equal(40f / 120f, model.PQ, 3);
+        GameTest.GameOver(run, screen, "Game_1_2_1_3", 40, 120);
     }
 }

@@ -33,13 +33,6 @@ public class Game_1_2_1_5Tests
 
         // The stage under way runs out of its own time, and the run ends with it.
         screen = run.Send("wait 60");
-        Assert.Equal("Points: 30", GameTest.Text(screen, "GameOver/Score"));
-        Assert.Equal("30", GameTest.Text(screen, "GameOver/Results/Score1"));
-        run.Send("tap GameOver/Back");
-        run.Quit();
-
-        var model = run.Progress().Games["Game_1_2_1_5"];
-        Assert.Equal(1, model.Completions);
-        Assert.Equal(30f / 120f, model.PQ, 3);
+        GameTest.GameOver(run, screen, "Game_1_2_1_5", 30, 120);
     }
 }

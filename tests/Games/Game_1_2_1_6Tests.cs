@@ -59,13 +59,6 @@ public class Game_1_2_1_6Tests
         Assert.Equal(four.Take(3), three);
         run.Send("wait 60");
         screen = Repeat(run, screen, three, true);
-        Assert.Equal("Points: 40", GameTest.Text(screen, "GameOver/Score"));
-        Assert.Equal("40", GameTest.Text(screen, "GameOver/Results/Score1"));
-        run.Send("tap GameOver/Back");
-        run.Quit();
-
-        var model = run.Progress().Games["Game_1_2_1_6"];
-        Assert.Equal(1, model.Completions);
-        Assert.Equal(40f / 100f, model.PQ, 3);
+        GameTest.GameOver(run, screen, "Game_1_2_1_6", 40, 100);
     }
 }

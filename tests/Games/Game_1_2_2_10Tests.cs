@@ -72,13 +72,6 @@ public class Game_1_2_2_10Tests
         screen = run.Send("wait 60");
         Assert.Equal("00:00", GameTest.Text(screen, "Info/Timer"));
         screen = PlayBoard(run, board, screen, true);
-        Assert.Equal("Points: 40", GameTest.Text(screen, "GameOver/Score"));
-        Assert.Equal("40", GameTest.Text(screen, "GameOver/Results/Score1"));
-        run.Send("tap GameOver/Back");
-        run.Quit();
-
-        var model = run.Progress().Games["Game_1_2_2_10"];
-        Assert.Equal(1, model.Completions);
-        Assert.Equal(40f / 400f, model.PQ, 3);
+        GameTest.GameOver(run, screen, "Game_1_2_2_10", 40, 400);
     }
 }

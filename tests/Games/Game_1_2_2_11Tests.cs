@@ -46,13 +46,6 @@ public class Game_1_2_2_11Tests
         screen = run.Send("wait 60");
         Assert.Equal("00:00", GameTest.Text(screen, "Info/Timer"));
         screen = Sort(run, screen, true);
-        Assert.Equal("Points: 30", GameTest.Text(screen, "GameOver/Score"));
-        Assert.Equal("30", GameTest.Text(screen, "GameOver/Results/Score1"));
-        run.Send("tap GameOver/Back");
-        run.Quit();
-
-        var model = run.Progress().Games["Game_1_2_2_11"];
-        Assert.Equal(1, model.Completions);
-        Assert.Equal(30f / 400f, model.PQ, 3);
+        GameTest.GameOver(run, screen, "Game_1_2_2_11", 30, 400);
     }
 }

@@ -53,13 +53,6 @@ public class Game_1_2_2_12Tests
 
         // Rounds left alone cost nothing; the first round after the time is out ends the run.
         screen = run.Send("wait 60");
-        Assert.Equal("Points: 30", GameTest.Text(screen, "GameOver/Score"));
-        Assert.Equal("30", GameTest.Text(screen, "GameOver/Results/Score1"));
-        run.Send("tap GameOver/Back");
-        run.Quit();
-
-        var model = run.Progress().Games["Game_1_2_2_12"];
-        Assert.Equal(1, model.Completions);
-        Assert.Equal(30f / 400f, model.PQ, 3);
+        GameTest.GameOver(run, screen, "Game_1_2_2_12", 30, 400);
     }
 }

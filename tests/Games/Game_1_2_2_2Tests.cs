@@ -32,13 +32,6 @@ public class Game_1_2_2_2Tests
 
         run.Send("wait 60");
         screen = Answer(run, screen, true);
-        Assert.Equal("Points: 60", GameTest.Text(screen, "GameOver/Score"));
-        Assert.Equal("60", GameTest.Text(screen, "GameOver/Results/Score1"));
-        run.Send("tap GameOver/Back");
-        run.Quit();
-
-        var model = run.Progress().Games["Game_1_2_2_2"];
-        Assert.Equal(1, model.Completions);
-        Assert.Equal(60f / 600f, model.PQ, 3);
+        GameTest.GameOver(run, screen, "Game_1_2_2_2", 60, 600);
     }
 }
