@@ -46,10 +46,7 @@ namespace UnityEngine
             return true;
         }
 
-        public bool Play() { return Play("default"); }
-        public void Stop() { _playing = null; }
         public bool isPlaying { get { return _playing != null && Time.time < _end && gameObject.activeInHierarchy; } }
-        public bool IsPlaying(string name) { return isPlaying && _playing == name; }
     }
 
     /// <summary>Keeps the last trigger it was given.</summary>
@@ -91,7 +88,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
         public void ReadPixels(Rect source, int destX, int destY) { }
-        public void Apply() { }
 
         /// <summary>A valid PNG of the texture's size, all black.</summary>
         public byte[] EncodeToPNG()

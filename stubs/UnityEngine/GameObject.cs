@@ -79,13 +79,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (var c in Components) if (c is T && !c.IsDestroyed) list.Add((T)(object)c);
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
         public T GetComponentInChildren<T>(bool includeInactive)
@@ -203,12 +196,6 @@ namespace UnityEngine
             set { localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value.x, value.y, value.z); }
-        }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             return position + rotation * Vector3.Scale(lossyScale, p);
@@ -224,7 +211,6 @@ namespace UnityEngine
 
         public int childCount { get { return Children.Count; } }
         public Transform GetChild(int index) { return Children[index]; }
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.Children.IndexOf(this); }
 
         /// <summary>A child by name, or by a path of names below this one.</summary>
         public Transform Find(string name)

@@ -76,7 +76,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return Owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return Owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return Owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return Owner.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return Owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return Owner.GetComponentsInChildren<T>(); }
@@ -104,8 +103,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled { get { return _enabled && Owner.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

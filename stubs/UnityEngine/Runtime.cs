@@ -16,7 +16,6 @@ namespace UnityEngine
         public static int frameCount { get { return Frames; } }
         public static float time { get { return Frames * Step; } }
         public static float deltaTime { get { return Step; } }
-        public static float unscaledTime { get { return time; } }
         internal static void Advance() { Frames++; }
     }
 
@@ -143,7 +142,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Remove(key); Data.Ints[key] = value; }
         public static void SetFloat(string key, float value) { Remove(key); Data.Floats[key] = value; }
         public static void SetString(string key, string value) { Remove(key); Data.Strings[key] = value; }
-        public static void DeleteKey(string key) { Remove(key); }
 
         static void Remove(string key) { Data.Ints.Remove(key); Data.Floats.Remove(key); Data.Strings.Remove(key); }
 
