@@ -217,40 +217,38 @@ public class AchievementsSystem : MonoBehaviour
         }
 
         var achievementModel = GetAchievementModel(achievement);
-        var googleKey = GetAchievementKey(achievement, achievementModel.Level);
-
         // Each R flag is set and saved inside the callback, so a level is reported once and is
         // skipped on later calls after the callback has run.
-        if (achievementModel.Level >= 1 && !achievementModel.R1 && !String.IsNullOrEmpty(googleKey))
+        if (achievementModel.Level >= 1 && !achievementModel.R1 && !String.IsNullOrEmpty(GetAchievementKey(achievement, 1)))
         {
-            Social.ReportProgress(googleKey, 100, success =>
+            Social.ReportProgress(GetAchievementKey(achievement, 1), 100, success =>
             {
                 achievementModel.R1 = true;
                 DB.GameProgress.Save();
             });
         }
 
-        if (achievementModel.Level >= 2 && !achievementModel.R2 && !String.IsNullOrEmpty(googleKey))
+        if (achievementModel.Level >= 2 && !achievementModel.R2 && !String.IsNullOrEmpty(GetAchievementKey(achievement, 2)))
         {
-            Social.ReportProgress(googleKey, 100, success =>
+            Social.ReportProgress(GetAchievementKey(achievement, 2), 100, success =>
             {
                 achievementModel.R2 = true;
                 DB.GameProgress.Save();
             });
         }
         
-        if (achievementModel.Level >= 3 && !achievementModel.R3 && !String.IsNullOrEmpty(googleKey))
+        if (achievementModel.Level >= 3 && !achievementModel.R3 && !String.IsNullOrEmpty(GetAchievementKey(achievement, 3)))
         {
-            Social.ReportProgress(googleKey, 100, success =>
+            Social.ReportProgress(GetAchievementKey(achievement, 3), 100, success =>
             {
                 achievementModel.R3 = true;
                 DB.GameProgress.Save();
             });
         }
         
-        if (achievementModel.Level >= 4 && !achievementModel.R4 && !String.IsNullOrEmpty(googleKey))
+        if (achievementModel.Level >= 4 && !achievementModel.R4 && !String.IsNullOrEmpty(GetAchievementKey(achievement, 4)))
         {
-            Social.ReportProgress(googleKey, 100, success =>
+            Social.ReportProgress(GetAchievementKey(achievement, 4), 100, success =>
             {
                 achievementModel.R4 = true;
                 DB.GameProgress.Save();

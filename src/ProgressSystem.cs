@@ -65,15 +65,16 @@ public class ProgressSystem : MonoBehaviour {
     }
 
     /// <summary>
-    /// Passing save false lets several changes share one later save.
+    /// Goes through User.Money and User.PremMoney, so that the balance labels hear of it; those
+    /// save at once.
     /// </summary>
     public static void AddCurrency(Currency currency, int value, bool save = true) {
         switch (currency) {
             case Currency.Daliton:
-                DB.GameProgress.Model.Dalitons += value;
+                User.Money.value += value;
                 break;
             case Currency.Gold:
-                DB.GameProgress.Model.Gold += value;
+                User.PremMoney.value += value;
                 break;
         }
 

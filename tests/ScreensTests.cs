@@ -27,7 +27,10 @@ public class ScreensTests
         var screen = Launch(run, "tap MainScreen/Play", "tap Play/Trainers", "tap Trainers/Kinds/Thinking");
         Assert.Equal(0, Count(screen, "Categories/Thinking/Pages/"));
         screen = run.Send("tap Trainers/Kinds/Memory");
-        Assert.Equal(12, Count(screen, "Categories/Memory/Pages/"));
+        Assert.Equal(12, Items(screen, "Categories/Memory/Pages/").Count(i => i.Key.EndsWith("/Frame")));
+        // The frame of a locked game is grey, of a free or bought one white.
+        Assert.Contains(PlayerRun.PathOf(screen, "<Game_1_2_1_9>") + "/Frame  <icon_frame> sprite-color=#808080\n", screen + "\n");
+        Assert.Contains(PlayerRun.PathOf(screen, "<Game_1_2_1_4>") + "/Frame  <icon_frame>\n", screen + "\n");
         Assert.Equal("Memory_Description", Text(run.Send("tap Memory/About"), "PopupWindow/Description"));
         run.Send("tap PopupWindow/OK");
         Assert.Contains("Description/Title  \"Game_1_2_1_2_Name\"", run.Send(TapOn(screen, "<Game_1_2_1_2>")));
@@ -202,6 +205,9 @@ public class ScreensTests
         run.Quit();
         Assert.Equal(1, run.Progress().Achievements["Achievement_5"].Level);
         Assert.Equal(20 + 100, run.Progress().Dalitons);
+        // Signed in, each level of the stored achievement is reported under its own key.
+        for (int level = 1; level <= 4; level++)
+            Assert.Contains("achievement YOUR_ACHIEVEMENT_ID_ATTENTION_" + level + " at 100", Log(run));
     }
 
     [Fact]
@@ -228,6 +234,7 @@ public class ScreensTests
         Assert.Contains("PuzzleBonusWindow/Icon  <Puzzle_4>", screen);
         Assert.Equal("100", Text(screen, "PuzzleBonusWindow/Reward"));
         screen = run.Send("tap PuzzleBonusWindow/Pick");
+        Assert.Equal("100 [D]", Text(screen, "Puzzles/Balance/Daliton"));
         Assert.Equal(15, Count(screen, "/Lock"));
         Assert.DoesNotContain("Piece(Clone)#4/Lock", screen);
 

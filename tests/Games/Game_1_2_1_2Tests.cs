@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -22,8 +23,13 @@ public class Game_1_2_1_2Tests
         var run = new PlayerRun().Seed();
         var screen = GameTest.Open(run, "Memory", "Game_1_2_1_2");
 
+        var boards = new HashSet<string>();
         while (GameTest.Text(screen, "Info/Level") == "1")
+        {
+            boards.Add(string.Join(" ", screen.Split('\n').Where(l => l.Contains("Gameboard/Pool/Item") && !l.StartsWith("==="))));
             screen = PlayStage(run, screen, true);
+        }
+        Assert.True(boards.Count > 1, "every board the same:\n" + string.Join("\n", boards));
         Assert.Equal("30", GameTest.Text(screen, "Info/Score"));
         screen = PlayStage(run, screen, false);
         Assert.Equal("1", GameTest.Text(screen, "Info/Level"));

@@ -8,7 +8,7 @@ public class Game_1_2_1_9Tests
     /// <summary>The pictures of the screen, as path and sprite.</summary>
     static List<KeyValuePair<string, string>> Pictures(string screen)
     {
-        return Regex.Matches(screen, "(\\S+Gameboard/Pool/Item\\S*)  <(\\w+)>").Cast<Match>()
+        return Regex.Matches(screen, "(\\S+Gameboard/Pool/Item[^/\\s]*)  <(\\w+)>").Cast<Match>()
             .Select(m => new KeyValuePair<string, string>(m.Groups[1].Value, m.Groups[2].Value)).ToList();
     }
 

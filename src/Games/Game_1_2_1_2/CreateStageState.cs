@@ -2,6 +2,7 @@ namespace Games.Game_1_2_1_2
 {
     using System.Collections.Generic;
     using System.Linq;
+    using static UnityExtension;
 
     /// <summary>
     /// Builds the board and goes straight to memorising, all in one enter.
