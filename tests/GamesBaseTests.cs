@@ -112,6 +112,29 @@ public class GamesBaseTests
     }
 
     [Fact]
+    public void ATournamentRunsScoreReachesTheServerAndTheTournamentScreen()
+    {
+        TestData.Fresh();
+        System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "server.json"),
+            "[{\"sid\":1,\"name\":\"Ann\",\"tournament\":{\"score\":120}},{\"sid\":2,\"name\":\"Dan\",\"tournament\":{\"score\":10}}]");
+        TestData.StartMain();
+        UI.ShowScreen("TournamentScreen");
+        var game = StartGame(GameType.Tournament);
+        WinStage(game);
+        Host.Advance(61f);
+        WinStage(game);
+        Host.Tap("GameOver/Back");
+
+        var view = Host.View();
+        Assert.Contains("Player/Score  \"20\"", view);
+        Assert.Contains("Top/T2/Name  \"Local Player\"", view);
+        Assert.Contains("Top/T2/Gold  \"20\"", view);
+        Assert.Contains("Player/Result  \"Better than 33% of players\"", view);
+        Assert.Contains("Player/Price  \"20 [D]\"", view);
+        Assert.Equal(1, TestData.ServerRecord(User.SID.value).tournament.attempts);
+    }
+
+    [Fact]
     public void APracticeRunInTheDailySlotPaysItsReward()
     {
         TestData.Fresh();

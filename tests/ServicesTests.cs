@@ -52,13 +52,30 @@ public class ServicesTests
         server.Games["Game_1_2_1_1"] = new GameModel { Completions = 4 };
         TestData.SeedServer(new Game.Remote.ExtendedPlayerData
         {
-            sid = 1, token = 10, daliton = 500, progress = Newtonsoft.Json.JsonConvert.SerializeObject(server)
+            sid = 1, uid = "local-player", token = 10, daliton = 500, progress = Newtonsoft.Json.JsonConvert.SerializeObject(server)
         });
         TestData.StartMain();
 
         Assert.Equal(4, DB.GameProgress.Model.Games["Game_1_2_1_1"].Completions);
         Assert.Equal(500, User.Money.value);
         Assert.Equal(10, User.Token.value);
+    }
+
+    [Fact]
+    public void ASecondDeviceSignedInAsTheSamePlayerGetsItsProgress()
+    {
+        var first = ScreenRun.Player(m => { m.Dalitons = 500; ScreenRun.Played(m, 0.5f, "Game_1_2_1_1"); });
+        // A stays past the delayed upload, which raises the record's token above a new device's.
+        var shown = ScreenRun.Launch(first, "wait 4");
+        first.Quit();
+        var second = new PlayerRun();
+        System.IO.File.Copy(System.IO.Path.Combine(first.DataDir, "server.json"), System.IO.Path.Combine(second.DataDir, "server.json"));
+
+        var screen = ScreenRun.Launch(second);
+        second.Quit();
+        Assert.Equal("500 [D]", GameTest.Text(screen, "MainScreen/Balance/Daliton"));
+        Assert.Equal(GameTest.Text(shown, "MainScreen/PQ/Value"), GameTest.Text(screen, "MainScreen/PQ/Value"));
+        Assert.Equal(1, second.Progress().Games["Game_1_2_1_1"].Completions);
     }
 
     [Fact]

@@ -222,6 +222,7 @@ namespace Games
             if (GameType == GameType.Tournament)
             {
                 GamesSystem.CompleteTournamentGame(GameName, Score);
+                global::Game.Remote.Server.SetTournamentScore(User.SID.value, Score, DB.Load);
                 PuzzlesSystem.CompletePuzzle(GamePuzzle.PlayInTournament);
             }
             else

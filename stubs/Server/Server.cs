@@ -1,6 +1,6 @@
 // Stand-in for the game's server: player records kept in a JSON file under persistentDataPath,
-// answers on the next frame; news from a news file there; tournament and top-list fields built
-// from the records it holds.
+// answers a moment later in simulated time, as a network reply does; news from a news file there;
+// tournament and top-list fields built from the records it holds, and tournament results kept.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,13 +33,19 @@ namespace Game.Remote
             File.WriteAllText(RecordsPath, JsonConvert.SerializeObject(records, Formatting.Indented));
         }
 
+        /// <summary>Simulated seconds an answer takes.</summary>
+        const float Latency = 0.2f;
+
+        static void Reply(Action answer) { LeanTween.delayedCall(Latency, answer); }
+
         static T Copy<T>(object data) { return JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(data)); }
 
-        /// <summary>The record of that sid, else of that uid, else a new one with the next free sid.</summary>
+        /// <summary>The record of that sid, else of that uid, else a new one with the next free sid,
+        /// kept once the player saves it.</summary>
         public static void GetPlayerData(int sid, string uid, Action<PlayerData> onLoaded)
         {
             IsRequestSended = true;
-            Scene.NextFrame(() =>
+            Reply(() =>
             {
                 var records = Load();
                 var record = records.FirstOrDefault(r => sid != 0 && r.sid == sid)
@@ -48,7 +54,6 @@ namespace Game.Remote
                 {
                     record = new ExtendedPlayerData { sid = records.Count == 0 ? 1 : records.Max(r => r.sid) + 1, uid = uid };
                     records.Add(record);
-                    Store(records);
                 }
                 var answer = Copy<PlayerData>(record);
                 AddTournament(answer, records);
@@ -87,18 +92,18 @@ namespace Game.Remote
         public static void SetPlayerData(PlayerData data, Action onSaved)
         {
             Save(data, false);
-            if (onSaved != null) Scene.NextFrame(onSaved);
+            if (onSaved != null) Reply(onSaved);
         }
 
         public static void GetExtendedPlayerData(int sid, Action<ExtendedPlayerData> onLoaded)
         {
-            Scene.NextFrame(() => onLoaded(Copy<ExtendedPlayerData>(Load().FirstOrDefault(r => r.sid == sid) ?? new ExtendedPlayerData { sid = sid })));
+            Reply(() => onLoaded(Copy<ExtendedPlayerData>(Load().FirstOrDefault(r => r.sid == sid) ?? new ExtendedPlayerData { sid = sid })));
         }
 
         public static void SetExtendedPlayerData(ExtendedPlayerData data, Action onSaved)
         {
             Save(data, true);
-            if (onSaved != null) Scene.NextFrame(onSaved);
+            if (onSaved != null) Reply(onSaved);
         }
 
         /// <summary>Keeps what the player sends; the tournament and the tops are the server's own.</summary>
@@ -123,10 +128,24 @@ namespace Game.Remote
             Debug.Log("Server: saved player " + data.sid + " token " + data.token);
         }
 
+        /// <summary>A tournament game's result: the player's best score is kept and the attempt counted.</summary>
+        public static void SetTournamentScore(int sid, int score, Action onSaved)
+        {
+            var records = Load();
+            var record = records.FirstOrDefault(r => r.sid == sid);
+            if (record == null) records.Add(record = new ExtendedPlayerData { sid = sid });
+            if (record.tournament == null) record.tournament = new TournamentData();
+            record.tournament.score = Math.Max(record.tournament.score, score);
+            record.tournament.attempts++;
+            Store(records);
+            Debug.Log("Server: tournament score " + score + " of player " + sid);
+            if (onSaved != null) Reply(onSaved);
+        }
+
         /// <summary>The news kept in the news file, none when there is no file.</summary>
         public static void GetNews(int launchCount, int versionCode, NewsLanguage lang, Action<NewsList> onLoaded)
         {
-            Scene.NextFrame(() => onLoaded(File.Exists(NewsPath)
+            Reply(() => onLoaded(File.Exists(NewsPath)
                 ? JsonConvert.DeserializeObject<NewsList>(File.ReadAllText(NewsPath))
                 : new NewsList()));
         }
