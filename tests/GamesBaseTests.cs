@@ -115,8 +115,9 @@ public class GamesBaseTests
     public void ATournamentRunsScoreReachesTheServerAndTheTournamentScreen()
     {
         TestData.Fresh();
-        System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "server.json"),
-            "[{\"sid\":1,\"name\":\"Ann\",\"tournament\":{\"score\":120}},{\"sid\":2,\"name\":\"Dan\",\"tournament\":{\"score\":10}}]");
+        TestData.SeedServer(
+            new Game.Remote.ExtendedPlayerData { sid = 1, name = "Ann", tournament = new Game.Remote.TournamentData { score = 120 } },
+            new Game.Remote.ExtendedPlayerData { sid = 2, name = "Dan", tournament = new Game.Remote.TournamentData { score = 10 } });
         TestData.StartMain();
         UI.ShowScreen("TournamentScreen");
         var game = StartGame(GameType.Tournament);

@@ -42,10 +42,10 @@ public static class TestData
         PlayerPrefs.SetString("GameProgress_0", JsonConvert.SerializeObject(model));
     }
 
-    /// <summary>Puts a player record in the server stand-in's file.</summary>
-    public static void SeedServer(Game.Remote.ExtendedPlayerData record)
+    /// <summary>Puts player records in the server stand-in's file.</summary>
+    public static void SeedServer(params Game.Remote.ExtendedPlayerData[] records)
     {
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "server.json"), JsonConvert.SerializeObject(new[] { record }));
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "server.json"), JsonConvert.SerializeObject(records));
     }
 
     public static Game.Remote.ExtendedPlayerData ServerRecord(int sid)

@@ -106,12 +106,19 @@ namespace Game.Remote
             if (onSaved != null) Reply(onSaved);
         }
 
+        /// <summary>The record of that sid, added to the records when there is none.</summary>
+        static ExtendedPlayerData RecordOf(List<ExtendedPlayerData> records, int sid)
+        {
+            var record = records.FirstOrDefault(r => r.sid == sid);
+            if (record == null) records.Add(record = new ExtendedPlayerData { sid = sid });
+            return record;
+        }
+
         /// <summary>Keeps what the player sends; the tournament and the tops are the server's own.</summary>
         static void Save(PlayerData data, bool extended)
         {
             var records = Load();
-            var record = records.FirstOrDefault(r => r.sid == data.sid);
-            if (record == null) records.Add(record = new ExtendedPlayerData { sid = data.sid });
+            var record = RecordOf(records, data.sid);
             record.uid = data.uid;
             record.progress = data.progress;
             record.daliton = data.daliton;
@@ -132,8 +139,7 @@ namespace Game.Remote
         public static void SetTournamentScore(int sid, int score, Action onSaved)
         {
             var records = Load();
-            var record = records.FirstOrDefault(r => r.sid == sid);
-            if (record == null) records.Add(record = new ExtendedPlayerData { sid = sid });
+            var record = RecordOf(records, sid);
             if (record.tournament == null) record.tournament = new TournamentData();
             record.tournament.score = Math.Max(record.tournament.score, score);
             record.tournament.attempts++;
