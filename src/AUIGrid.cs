@@ -83,7 +83,7 @@ public class AUIGrid : MonoBehaviour
 			if (arrangement == Arrangement.Horizontal)
 				fx = -(activeElements / 2f) * cellWidth + cellWidth / 2f;
 			else
-				fy = -(activeElements / 2f) * cellHeight + cellHeight / 2f;
+				fx = (activeElements / 2f) * cellHeight - cellHeight / 2f;
 		}
 		if (AnchorRight)
 		{

@@ -217,13 +217,13 @@ public class AchievementsSystem : MonoBehaviour
         }
 
         var achievementModel = GetAchievementModel(achievement);
-        // Each R flag is set and saved inside the callback, so a level is reported once and is
-        // skipped on later calls after the callback has run.
+        // Each R flag is set and saved inside the callback when the report succeeds, so a level is
+        // reported once and a failed report is tried again on a later call.
         if (achievementModel.Level >= 1 && !achievementModel.R1 && !String.IsNullOrEmpty(GetAchievementKey(achievement, 1)))
         {
             Social.ReportProgress(GetAchievementKey(achievement, 1), 100, success =>
             {
-                achievementModel.R1 = true;
+                achievementModel.R1 = success;
                 DB.GameProgress.Save();
             });
         }
@@ -232,7 +232,7 @@ public class AchievementsSystem : MonoBehaviour
         {
             Social.ReportProgress(GetAchievementKey(achievement, 2), 100, success =>
             {
-                achievementModel.R2 = true;
+                achievementModel.R2 = success;
                 DB.GameProgress.Save();
             });
         }
@@ -241,7 +241,7 @@ public class AchievementsSystem : MonoBehaviour
         {
             Social.ReportProgress(GetAchievementKey(achievement, 3), 100, success =>
             {
-                achievementModel.R3 = true;
+                achievementModel.R3 = success;
                 DB.GameProgress.Save();
             });
         }
@@ -250,7 +250,7 @@ public class AchievementsSystem : MonoBehaviour
         {
             Social.ReportProgress(GetAchievementKey(achievement, 4), 100, success =>
             {
-                achievementModel.R4 = true;
+                achievementModel.R4 = success;
                 DB.GameProgress.Save();
             });
         }

@@ -79,6 +79,11 @@ public class CharacterViewer : MonoBehaviour
 		UserCharacter.OnChangeEmotion += UserCharacter_OnChangeEmotion;
 	}
 
+	public void OnDestroy()
+	{
+		UserCharacter.OnChangeEmotion -= UserCharacter_OnChangeEmotion;
+	}
+
 	void UserCharacter_OnChangeEmotion ()
 	{
 		if (_body != null)

@@ -192,6 +192,11 @@ public class CharactersScreen : BaseScreen
         UserCharacter.OnChangeEmotion += UserCharacter_OnChangeEmotion;
     }
 
+    private void OnDestroy()
+    {
+        UserCharacter.OnChangeEmotion -= UserCharacter_OnChangeEmotion;
+    }
+
     private void UserCharacter_OnChangeEmotion()
     {
         if (_character != null)

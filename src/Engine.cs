@@ -124,17 +124,17 @@ public class Engine : MonoBehaviour
 
             User.TrainingGameOne.value = game.Name;
             gamePull.Remove(game);
-            // The second and third games come from the whole pool minus earlier picks, but a retry
-            // after hitting an excluded name draws from firstSet instead.
+            // The second and third games come from the whole pool minus earlier picks, retries
+            // included.
             game = gamePull.RandomItem();
             while (game.Name == "Game_1_2_2_12" || game.Name == "Game_1_2_2_11")
-                game = firstSet.RandomItem();
+                game = gamePull.RandomItem();
             User.TrainingGameTwo.value = game.Name;
             gamePull.Remove(game);
             game = gamePull.RandomItem();
 
             while (game.Name == "Game_1_2_2_12" || game.Name == "Game_1_2_2_11")
-                game = firstSet.RandomItem();
+                game = gamePull.RandomItem();
 
             User.TrainingGameThree.value = game.Name;
         }

@@ -13,22 +13,23 @@ public abstract class MessageBox : BaseWindow
     protected abstract void SetValue(string caption, string body, int icon);
     
     /// <summary>
-    /// The callback runs before the box hides, so it may reopen or reconfigure this same box.
+    /// The box hides before the callback runs, so the callback may reopen or reconfigure this same
+    /// box.
     /// </summary>
     public void EventAccept()
     {
+        Hide();
+
         if(_onAccept != null)
             _onAccept();
-
-        Hide();
     }
 
     public void EventCancel()
     {
+        Hide();
+
         if(_onCancel != null)
             _onCancel();
-
-        Hide();
     }
 
     public static void Show(string caption, string body,

@@ -83,12 +83,13 @@ public class ObjectsPool : MonoBehaviour
 
     public void ReleaseAll()
     {
-        // Calls OnRelease and deactivates directly instead of Release, so disable-triggered
-        // releases find the object still in the used list and return early; the list is cleared
-        // afterwards.
-        for (var i = 0; i < _used.Count; i++)
+        // Empties the used list first, then calls OnRelease and deactivates directly instead of
+        // Release, so disable-triggered releases find the object no longer in use and return early.
+        var used = new List<PooledObject>(_used);
+        _used.Clear();
+        for (var i = 0; i < used.Count; i++)
         {
-            var item = _used[i];
+            var item = used[i];
             if (item == null)
                 continue;
 
@@ -97,7 +98,6 @@ public class ObjectsPool : MonoBehaviour
             if (!_available.Contains(item))
                 _available.Add(item);
         }
-        _used.Clear();
     }
 
     private PooledObject InstantiatePooledObject()

@@ -129,7 +129,9 @@ public class ShareIntent : MonoBehaviour
         // image.
         ShareObject.SetActive(false);
 
-        return Image.EncodeToPNG();
+        var png = Image.EncodeToPNG();
+        Destroy(Image);
+        return png;
     }
     #endregion
 }

@@ -63,10 +63,12 @@ public class TutorialTooltipWindow : BaseWindow
 		
 		if ( _onHideAction != null )
 		{
-			_onHideAction ();
-			
-			// Cleared after the call, so the action runs at most once per Open.
+			// Cleared before the call, so the action runs at most once per Open and a tooltip it
+			// opens keeps its own.
+			var onHide = _onHideAction;
 			_onHideAction = null;
+			
+			onHide ();
 		}
 	}
 }

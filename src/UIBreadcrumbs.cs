@@ -63,7 +63,7 @@ public class UIBreadcrumbs : MonoBehaviour
 	public void SetPage(int value)
 	{
 		// Places the indicator directly instead of tweening it, for resets.
-		LeanTween.cancel(gameObject);
+		LeanTween.cancel(_indicator.gameObject);
 		var page = Mathf.Clamp(value, 0, _pages.Length - 1);
 		_page = page;
 		_indicator.transform.localPosition = _pages[page].transform.localPosition;

@@ -140,15 +140,15 @@ public static class UnityExtension
             Transform t = go.transform;
             Transform pt = prefab.transform;
 
-            // These are set before parenting, and assigning parent keeps the world pose, so the
-            // offset plus the prefab's position ends up in world space, not relative to parent.
+            // These are set before parenting, and parenting keeps the local pose, so the offset plus
+            // the prefab's position is relative to parent.
             t.localPosition = localPosition + pt.localPosition;
             t.localRotation = pt.localRotation;
             t.localScale = pt.localScale;
 
             if (parent != null)
             {
-                t.parent = parent.transform;
+                t.SetParent(parent.transform, false);
                 go.layer = parent.layer;
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Game.Characters;
 using UnityEngine;
 using Xunit;
@@ -77,6 +78,25 @@ public class CoreTests
     }
 
     [Fact]
+    public void TheDaysTrainingIsThreeDifferentGames()
+    {
+        TestData.Fresh();
+        // Attention leads, so the first game comes from its seven, which hold both games kept out
+        // of the training; the pick is random, so it is made many times.
+        TestData.SeedProgress(m => m.Games["Game_1_2_2_1"] = new GameModel { Starts = 1, Completions = 1, PQ = 1f });
+        TestData.StartMain();
+        for (int i = 0; i < 200; i++)
+        {
+            User.TrainingGameOne.value = "";
+            Engine.Instance.Start();
+            var games = new[] { User.TrainingGameOne.value, User.TrainingGameTwo.value, User.TrainingGameThree.value };
+            Assert.Equal(3, games.Distinct().Count());
+            Assert.DoesNotContain("Game_1_2_2_11", games);
+            Assert.DoesNotContain("Game_1_2_2_12", games);
+        }
+    }
+
+    [Fact]
     public void TheProgressPageChosenOnTheGameOverPanelIsTheOneShown()
     {
         TestData.Fresh();
@@ -107,6 +127,9 @@ public class CoreTests
         {
             sid = 7, name = "Ann", ava_sex = 0, ava_head = "head_05", ava_tors = "body_04",
             tournament = new Game.Remote.TournamentData { score = 120 }
+        }, new Game.Remote.ExtendedPlayerData
+        {
+            sid = 8, uid = "local-player", name = "Local Player", tournament = new Game.Remote.TournamentData { score = 40, attempts = 10 }
         });
         TestData.StartMain();
         UI.ShowScreen("TournamentScreen");
@@ -116,6 +139,8 @@ public class CoreTests
         Assert.Contains("\"Ann\"", view);
         Assert.Contains("<w_head_05>", view);
         Assert.Contains("<w_body_04>", view);
+        // The eleventh attempt costs 110 [D] and 1 [G].
+        Assert.Contains("Player/Price  \"110 [D]  1 [G]\"", view);
     }
 
     [Fact]

@@ -69,6 +69,12 @@ public class EngineTests
         Assert.False(first.gameObject.activeSelf);
         Assert.Same(first, pool.GetObject());
         Assert.NotSame(first, pool.GetObject());
+
+        // A pool whose objects release themselves on disable gets every one of them back.
+        typeof(ObjectsPool).GetField("_releaseObjectOnDisable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(pool, true);
+        var shown = new[] { pool.GetObject(true), pool.GetObject(true), pool.GetObject(true) };
+        pool.ReleaseAll();
+        Assert.All(shown, item => Assert.False(item.gameObject.activeSelf));
     }
 
     [Fact]

@@ -43,6 +43,21 @@ public class ServicesTests
     }
 
     [Fact]
+    public void AnAchievementWhoseReportFailedIsReportedAgainLater()
+    {
+        TestData.Fresh();
+        TestData.SeedProgress(m => m.Achievements["Achievement_2"] = new AchievementModel { Level = 1 });
+        Social.ReportFails = true;
+        TestData.StartMain();
+        Assert.False(DB.GameProgress.Model.Achievements["Achievement_2"].R1);
+
+        Social.ReportFails = false;
+        AchievementsSystem.CheckAchievements();
+        Assert.True(DB.GameProgress.Model.Achievements["Achievement_2"].R1);
+        Assert.Contains("YOUR_ACHIEVEMENT_ID_ATTENTION_1", Social.Reported.ConvertAll(r => r.Key));
+    }
+
+    [Fact]
     public void ANewerServerRecordReplacesTheLocalTables()
     {
         TestData.Fresh();

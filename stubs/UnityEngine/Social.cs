@@ -48,6 +48,9 @@ namespace UnityEngine
         /// <summary>For a test's own call: the next sign-ins fail.</summary>
         public static bool SignInFails;
 
+        /// <summary>For a test's own call: the next achievement reports fail, as on a network error.</summary>
+        public static bool ReportFails;
+
         /// <summary>Achievement id and progress, in the order they were reported.</summary>
         public static readonly List<KeyValuePair<string, double>> Reported = new List<KeyValuePair<string, double>>();
 
@@ -55,14 +58,14 @@ namespace UnityEngine
 
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            Debug.Log("Social: achievement " + achievementID + " at " + progress);
-            Reported.Add(new KeyValuePair<string, double>(achievementID, progress));
-            if (callback != null) callback(true);
+            Debug.Log("Social: achievement " + achievementID + " at " + progress + (ReportFails ? " failed" : ""));
+            if (!ReportFails) Reported.Add(new KeyValuePair<string, double>(achievementID, progress));
+            if (callback != null) callback(!ReportFails);
         }
 
         public static void ShowAchievementsUI() { Debug.Log("Social: achievements UI"); }
 
-        internal static void SignOut() { _player.authenticated = false; Reported.Clear(); }
+        internal static void SignOut() { _player.authenticated = false; Reported.Clear(); ReportFails = false; }
     }
 }
 
