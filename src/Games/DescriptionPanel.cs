@@ -52,6 +52,9 @@ namespace Games {
             _descriptions= text.Split(new[] { "$$" }, StringSplitOptions.RemoveEmptyEntries);
             _breadcrumbs.gameObject.SetActive(_descriptions.Length > 1);
             _breadcrumbs.PagesCount = _descriptions.Length;
+            // A new text starts from its first page, whether or not the panel was re-enabled.
+            _currentPage = 0;
+            _breadcrumbs.SetPage(0);
             _description.text = _descriptions[_currentPage].Trim();
             // The swipe hint only appears when there is more than one page to swipe to.
             if (_descriptions.Length>1 && !TutorialSystem.IsCompleteTutorial(GameTutorial.SwipeLeftToReadTheFullDescription)) {

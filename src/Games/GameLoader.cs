@@ -58,13 +58,15 @@ namespace Games
                 yield break;
             }
             
+            IsError = false;
+            ErrorText = null;
             try
             {
                 game.Init(asset.text);
             }
             catch (Exception ex)
             {
-                // IsError and ErrorText are never reset, so one failure marks every later load.
+                // Set for this load only; the next load clears them again.
                 IsError = true;
                 ErrorText = "Invalid config format: " + ex.Message;
                 Debug.LogException(ex);

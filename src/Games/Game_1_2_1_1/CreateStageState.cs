@@ -110,7 +110,7 @@ namespace Games.Game_1_2_1_1
                     sectionItems[2] = tmp;
                 }
 
-                _cachedFirstId = _cachedId = id;
+                _cachedFirstId = _cachedId = sectionItems[0].Id;
             }
             else
             {
@@ -121,7 +121,7 @@ namespace Games.Game_1_2_1_1
                     sectionItems[2] = tmp;
                 }
 
-                _cachedId = id;
+                _cachedId = sectionItems[0].Id;
             }
         }
     }

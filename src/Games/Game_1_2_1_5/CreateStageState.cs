@@ -97,9 +97,8 @@ namespace Games.Game_1_2_1_5
         void CreateButtons()
         {
             var offsetX = -(GameConfig.Columns - 1) * _gameboardPanel.ItemsOffset.x * 0.5f;
-            // Unlike the item grid this uses Columns for the vertical centre: with offset 100 the
-            // first button row is at y 100, not 150.
-            var offsetY = (GameConfig.Columns - 1) * _gameboardPanel.ItemsOffset.y * 0.5f;
+            // The twelve buttons fill the same Columns x Rows grid as the items, centred alike.
+            var offsetY = (GameConfig.Rows - 1) * _gameboardPanel.ItemsOffset.y * 0.5f;
 
             // кол-во кнопок
             var count = 12;

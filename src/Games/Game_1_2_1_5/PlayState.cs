@@ -56,6 +56,7 @@ namespace Games.Game_1_2_1_5
             if (_executeTimeRoutine != null)
                 StateMachine.Behaviour.StopCoroutine(_executeTimeRoutine);
 
+            _playPanel.OpenSequenceFinishEvent -= _playPanel_OpenSequenceFinishEvent;
             _playPanel.CloseSequenceFinishEvent -= _playPanel_CloseSequenceFinishEvent;
             _gameboardPanel.ChooseItemEvent -= _gameboardPanel_ChooseItemEvent;
 

@@ -159,7 +159,7 @@ namespace Games.Game_1_2_2_12
             // it; once the overall timer is over, the next tick ends the stage instead.
             LeanTween.delayedCall(_playPanel.gameObject, _game.StageConfig.AnswerTime, () =>
             {
-                if (_game.IsTimerOver)
+                if (_game.IsTimerOver && !_isComplete)
                 {
                     Complete();
                 }
