@@ -57,7 +57,9 @@ public class EngineTests
         var poolObject = new GameObject("Pool");
         poolObject.SetActive(false);
         var pool = poolObject.AddComponent<ObjectsPool>();
-        typeof(ObjectsPool).GetField("_prefab", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(pool, prefab);
+        System.Action<string, object> set = (field, value) =>
+            typeof(ObjectsPool).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(pool, value);
+        set("_prefab", prefab);
         poolObject.SetActive(true);
 
         var first = pool.GetObject(true);
@@ -71,7 +73,7 @@ public class EngineTests
         Assert.NotSame(first, pool.GetObject());
 
         // A pool whose objects release themselves on disable gets every one of them back.
-        typeof(ObjectsPool).GetField("_releaseObjectOnDisable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(pool, true);
+        set("_releaseObjectOnDisable", true);
         var shown = new[] { pool.GetObject(true), pool.GetObject(true), pool.GetObject(true) };
         pool.ReleaseAll();
         Assert.All(shown, item => Assert.False(item.gameObject.activeSelf));
