@@ -80,28 +80,28 @@ namespace Games {
                         RValue = LValue - result;
                         break;
                     case Operator.Mul:
-                        var list1 = new List<int>();
-                        if (result % 4 == 0) list1.Add(4);
-                        if (result % 3 == 0) list1.Add(3);
-                        if (result % 2 == 0) list1.Add(2);
+                        var factors = new List<int>();
+                        if (result % 4 == 0) factors.Add(4);
+                        if (result % 3 == 0) factors.Add(3);
+                        if (result % 2 == 0) factors.Add(2);
                         // Mulb guarantees an even or multiple-of-3 result, so the list is never
                         // empty here; e.g. 12 with 3 gives 4 x 3.
-                        var devider1 = list1[Random.Range(0, list1.Count)];
-                        LValue = result / devider1;
+                        var factor = factors[Random.Range(0, factors.Count)];
+                        LValue = result / factor;
                         RValue = result / LValue;
                         SwapRandomed(ref LValue, ref RValue);
                         break;
                     case Operator.Div:
-                        var list2 = new List<int>();
-                        if (result * 5 < 50) list2.Add(5);
-                        if (result * 4 < 50) list2.Add(4);
-                        if (result * 3 < 50) list2.Add(3);
-                        if (result * 2 < 50) list2.Add(2);
+                        var divisors = new List<int>();
+                        if (result * 5 < 50) divisors.Add(5);
+                        if (result * 4 < 50) divisors.Add(4);
+                        if (result * 3 < 50) divisors.Add(3);
+                        if (result * 2 < 50) divisors.Add(2);
                         // The dividend is result times the divisor, so the quotient is exact, e.g.
                         // 8 with 4 gives 32 / 4.
-                        var devider2 = list2[Random.Range(0, list2.Count)];
-                        LValue = result * devider2;
-                        RValue = devider2;
+                        var divisor = divisors[Random.Range(0, divisors.Count)];
+                        LValue = result * divisor;
+                        RValue = divisor;
                         break;
                 }
             }
@@ -128,8 +128,7 @@ namespace Games {
                     break;
             }
 
-            var str = CreateString(node);
-            return str;
+            return CreateString(node);
         }
 
         private static Node CreateMathExpression1(int result) {
