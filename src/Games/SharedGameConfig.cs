@@ -68,15 +68,15 @@ namespace Games
             SharedStages = new SharedStageConfig[stageCount];
             for (var i = 0; i < stageCount; i++)
             {
-                var m = i + StagesOffset;
+                var row = i + StagesOffset;
                 SharedStages[i] = new SharedStageConfig
                 {
-                    Level = ParseCell(matrix, 0, m),
-                    Passing = ParseCell(matrix, 1, m),
-                    Points = ParseCell(matrix, 2, m)
+                    Level = ParseCell(matrix, 0, row),
+                    Passing = ParseCell(matrix, 1, row),
+                    Points = ParseCell(matrix, 2, row)
                 };
                 if (SharedStages[i].Passing < 1)
-                    throw new FormatException(string.Format("Invalid config format, cell=B{0}", m + 1));
+                    throw new FormatException(string.Format("Invalid config format, cell=B{0}", row + 1));
             }
 
             return matrix;

@@ -34,7 +34,7 @@ namespace Games.Game_1_2_1_2
         {
             var rawData = base.Load(csv);
             // Data rows start at index 4, sheet row 5; earlier rows are headers.
-            var startCheckRow = 4;
+            var startCheckRow = StagesOffset;
             // Upper bound minus start skips the last index as well; for indices 0..10 this gives 6
             // stages, rows 4..9.
             var rowsCount = rawData.GetUpperBound(1) - startCheckRow;

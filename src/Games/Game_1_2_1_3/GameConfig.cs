@@ -26,7 +26,7 @@ namespace Games.Game_1_2_1_3
         public override string[,] Load(string csv)
         {
             var rawData = base.Load(csv);
-            var startCheckRow = 4;
+            var startCheckRow = StagesOffset;
             // Same row range as the other configs: from index 4 up to one below the upper bound.
             var rowsCount = rawData.GetUpperBound(1) - startCheckRow;
 
