@@ -63,8 +63,7 @@ namespace Games {
         }
 
         private void ProcessDrag(Vector2 delta) {
-            var delta_abs = Mathf.Abs(delta.x);
-            if (delta_abs > _dragThreshold) {
+            if (Mathf.Abs(delta.x) > _dragThreshold) {
                 var prev = _currentPage;
                 // Dragging right (positive x) goes back a page and dragging left goes forward; the
                 // clamp keeps the index inside 0..Length-1.

@@ -28,17 +28,16 @@ namespace Games
         {
             Debug.Log("StartGame: " + gameName + " as " + gameType);
 
-            var objName = "Games/" + gameName;
             // Loaded from Resources/Games, independent of the cached children.
-            var temp = Resources.Load<Game>(objName);
+            var prefab = Resources.Load<Game>("Games/" + gameName);
 
-            if (temp == null)
+            if (prefab == null)
             {
                 Debug.LogErrorFormat("Cant load game: {0}", gameName);
                 return;
             }
 
-            var game = (GameObject.Instantiate(temp));
+            var game = GameObject.Instantiate(prefab);
             // false keeps the prefab's local layout rather than its world position.
             game.transform.SetParent(transform, false);
 
@@ -54,7 +53,7 @@ namespace Games
             if (asset == null)
             {
                 Debug.LogErrorFormat("Cant load game config, Type: {0}, ResourceName: {1}", game.GetType(), "Configs/" + game.GameName);
-                // On a missing config the callback is not called and IsError stays false.
+                // On a missing config the callback is not called and IsError keeps its last value.
                 yield break;
             }
             
