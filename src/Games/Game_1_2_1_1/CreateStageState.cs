@@ -33,7 +33,7 @@ namespace Games.Game_1_2_1_1
         public int SectionsCount
         {
             // Three items per section, rounded up: 7 items make 3 sections.
-            get { return Mathf.CeilToInt(_game.StageConfig.ItemsCount / 3f); }
+            get { return Mathf.CeilToInt(_game.StageConfig.ItemsCount / (float)GameConfig.Columns); }
         }
 
         private void CreateLevel()
@@ -57,7 +57,7 @@ namespace Games.Game_1_2_1_1
         {
             // The last section may be short: 7 items leave 1 column in the third section, which is
             // centred at x = 0.
-            int columns = Mathf.Clamp(itemsLeft, 0, 3);
+            int columns = Mathf.Clamp(itemsLeft, 0, GameConfig.Columns);
             float totalOffsetX = (columns - 1) * _gameboardPanel.ItemsOffset.x * 0.5f;
 
             var sectionItems = new List<UIItem>();
@@ -74,7 +74,7 @@ namespace Games.Game_1_2_1_1
             
             // Item order here sets _game.Items order, and that is the order the player must recall
             // in.
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < GameConfig.Columns; i++)
             {
                 float x = (i * _gameboardPanel.ItemsOffset.x) - totalOffsetX;
 

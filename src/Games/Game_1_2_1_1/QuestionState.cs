@@ -22,7 +22,8 @@ namespace Games.Game_1_2_1_1
 
             _infoPanel.UpdateDescription(Game.GameName + "_Info_2");
 
-            // Fills _question, _validAnswer and _answers; the arguments are passed on as given.
+            // Fills _question, _validAnswer and _answers: an answer of 1..10 built of three coloured
+            // numbers, with three choices.
             QuestionUtils.CreateSimpleQuestion(10, 3, 3, out _question, out _validAnswer, out _answers, true);
 
             _isComplete = false;
