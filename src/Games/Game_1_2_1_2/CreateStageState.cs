@@ -35,24 +35,24 @@ namespace Games.Game_1_2_1_2
             var itemCount = _game.StageConfig.ItemsCount;
             var totalItemsCount = GameConfig.Columns * GameConfig.Rows;
 
-            var ids = new List<int>();
+            var cellIndices = new List<int>();
 
             for (int i = 0; i < totalItemsCount; i++)
             {
-                ids.Add(i);
+                cellIndices.Add(i);
             }
 
             // Shuffled cell indices; taking the first itemCount gives distinct random cells.
-            ids.Shuffle();
+            cellIndices.Shuffle();
 
             var availableColors = _gameboardPanel.Colors.ToList();
 
             for (int i = 0; i < itemCount; i++)
             {
-                var itemIndex = ids[i];
-                var column = itemIndex % GameConfig.Columns;
+                var cellIndex = cellIndices[i];
+                var column = cellIndex % GameConfig.Columns;
                 // Row from a row-major index: cell 7 is column 1, row 2.
-                var row = (itemIndex - column) / GameConfig.Columns;
+                var row = (cellIndex - column) / GameConfig.Columns;
 
                 var item = _gameboardPanel.ItemsPool.GetObject<UIItem>();
                 item.transform.localPosition = new UnityEngine.Vector3(
@@ -75,7 +75,7 @@ namespace Games.Game_1_2_1_2
                 _game.Items.Add(item);
             }
 
-            ids.Clear();
+            cellIndices.Clear();
         }
     }
 }

@@ -55,7 +55,7 @@ namespace Games.Game_1_2_1_2
         {
             foreach (var i in _game.Items)
             {
-                i.GetComponent<UIItem>().SetLabelText("?");
+                i.SetLabelText("?");
             }
         }
 
@@ -68,7 +68,7 @@ namespace Games.Game_1_2_1_2
 
             // Items is consumed front to back; its first entry is the tile with the next expected
             // id.
-            var targetItem = _game.Items[0].GetComponent<UIItem>();
+            var targetItem = _game.Items[0];
             _game.Items.RemoveAt(0);
             selectedItem.GetComponent<BoxCollider>().enabled = false;
             // Reveals the tapped tile's real number whether right or wrong.
