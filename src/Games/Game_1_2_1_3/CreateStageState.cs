@@ -34,25 +34,25 @@ namespace Games.Game_1_2_1_3
             // count leaves extra flags unused by the loop below.
             var totalItemsCount = _game.StageConfig.Columns * _game.StageConfig.Rows;
 
-            var ids = new List<bool>();
+            var marks = new List<bool>();
 
             for (int i = 0; i < _game.StageConfig.ItemsCount; i++)
             {
-                ids.Add(true);
+                marks.Add(true);
             }
 
             for (int i = _game.StageConfig.ItemsCount; i < totalItemsCount; i++)
             {
-                ids.Add(false);
+                marks.Add(false);
             }
 
             // Shuffling the flag list picks random marked cells, always exactly ItemsCount of them
             // when it fits.
-            ids.Shuffle();
+            marks.Shuffle();
 
             for (int i = 0; i < totalItemsCount; i++)
             {
-                var isTrue = ids[i];
+                var isMarked = marks[i];
                 // Row-major placement: with 4 columns, cell 6 is column 2, row 1.
                 var column = i % _game.StageConfig.Columns;
                 var row = (i - column) / _game.StageConfig.Columns;
@@ -62,12 +62,12 @@ namespace Games.Game_1_2_1_3
                     startX + _gameboardPanel.ItemsOffset.x * column,
                     startY - _gameboardPanel.ItemsOffset.y * row);
                 // Id doubles as the mark: 1 marked, 0 empty.
-                item.Id = isTrue ? 1 : 0;
+                item.Id = isMarked ? 1 : 0;
 
                 _game.Items.Add(item);
             }
 
-            ids.Clear();
+            marks.Clear();
         }
     }
 }

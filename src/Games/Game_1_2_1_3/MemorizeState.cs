@@ -65,7 +65,7 @@ namespace Games.Game_1_2_1_3
         {
             foreach (var i in _game.Items)
             {
-                i.IsPrimaryVisible = i.Id == 0 ? false : true;
+                i.IsPrimaryVisible = i.Id != 0;
                 i.gameObject.SetActive(true);
             }
         }
