@@ -30,7 +30,7 @@ namespace Games.Game_1_2_1_4
             _game = Game as GameController;
 
             _listenPanel = Game.Canvas.GetPanel<ListenPanel>();
-            _listenPanel.NextEvent += _memorizePanel_NextEvent;
+            _listenPanel.NextEvent += _listenPanel_NextEvent;
             _listenPanel.OpenSequenceFinishEvent += _listenPanel_OpenSequenceFinishEvent;
             _listenPanel.CloseSequenceFinishEvent += _listenPanel_CloseSequenceFinishEvent;
             _listenPanel.Open();
@@ -63,13 +63,13 @@ namespace Games.Game_1_2_1_4
             _gameboardPanel.ItemClickEvent -= _gameboardPanel_ItemClickEvent;
             _gameboardPanel.Close();
 
-            _listenPanel.NextEvent -= _memorizePanel_NextEvent;
+            _listenPanel.NextEvent -= _listenPanel_NextEvent;
             _listenPanel.OpenSequenceFinishEvent -= _listenPanel_OpenSequenceFinishEvent;
             _listenPanel.CloseSequenceFinishEvent -= _listenPanel_CloseSequenceFinishEvent;
             _listenPanel.Close();
         }
 
-        void _memorizePanel_NextEvent()
+        void _listenPanel_NextEvent()
         {
             if (!_isComplete)
             {
