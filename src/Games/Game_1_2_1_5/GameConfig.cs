@@ -63,15 +63,15 @@ namespace Games.Game_1_2_1_5
                     throw new FormatException(string.Format("Invalid config format, cell=E{0}", line + 1));
 
                 // Read as a whole number of milliseconds, so "1500" becomes 1.5 seconds below.
-                int remeberTime;
-                if (!int.TryParse(lines[5, line], out remeberTime))
+                int rememberTime;
+                if (!int.TryParse(lines[5, line], out rememberTime))
                     throw new FormatException(string.Format("Invalid config format, cell=F{0}", line + 1));
 
                 // ExecuteTime is kept as read, with no unit conversion.
                 if (!int.TryParse(lines[6, line], out stage.ExecuteTime))
                     throw new FormatException(string.Format("Invalid config format, cell=G{0}", line + 1));
 
-                stage.RememberTime = remeberTime * 0.001f;
+                stage.RememberTime = rememberTime * 0.001f;
 
                 Stages[i] = stage;
             }

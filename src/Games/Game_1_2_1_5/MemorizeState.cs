@@ -77,9 +77,9 @@ namespace Games.Game_1_2_1_5
                     var randomPosition = (Vector3)(Random.insideUnitCircle * _gameboardPanel.RandomPosition);
                     // The tween runs at least 0.2 s longer than the remember time, so stars are
                     // still moving when the phase ends.
-                    var deltaTime = Random.Range(_game.StageConfig.RememberTime + 0.2f, _game.StageConfig.RememberTime * 2f);
+                    var duration = Random.Range(_game.StageConfig.RememberTime + 0.2f, _game.StageConfig.RememberTime * 2f);
                     var position = new Vector3(Random.Range(-width, width), Random.Range(-height, height)) + randomPosition;
-                    LeanTween.moveLocal(item.gameObject, position, deltaTime);
+                    LeanTween.moveLocal(item.gameObject, position, duration);
                 }
             }
         }
