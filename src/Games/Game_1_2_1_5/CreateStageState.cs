@@ -101,7 +101,7 @@ namespace Games.Game_1_2_1_5
             var offsetY = (GameConfig.Rows - 1) * _gameboardPanel.ItemsOffset.y * 0.5f;
 
             // кол-во кнопок
-            var count = 12;
+            var count = GameConfig.Columns * GameConfig.Rows;
 
             var colors = new List<Color>(_gameboardPanel.Colors);
 

@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Games.Game_1_2_1_5
 {
     /// <summary>
-    /// Play phase: the player taps one item; the answer is right only if its Id equals the item
-    /// count. Running out of time counts as a failure.
+    /// Play phase: the player taps one numbered button; the answer is right only if its Id equals
+    /// the item count. Running out of time counts as a failure.
     /// </summary>
     public class PlayState : GameState
     {
@@ -85,10 +85,9 @@ namespace Games.Game_1_2_1_5
             {
                 ActiveAnimation.Play(item.GetComponent<Animation>(), "btn_hide", AnimationOrTween.Direction.Forward, AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DisableAfterForward);
 
-                var count = _game.Items.Count;
                 // Correct when the tapped Id equals Items.Count. For example, with 4 items, only
-                // the item with Id 4 is correct.
-                _isValidAnswer = (item.Id == count);
+                // the button with Id 4 is correct.
+                _isValidAnswer = (item.Id == _game.Items.Count);
                 _infoPanel.PlayClickSound(_isValidAnswer);
 
                 if (_isValidAnswer)
