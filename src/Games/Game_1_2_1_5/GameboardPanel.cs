@@ -45,7 +45,7 @@ namespace Games.Game_1_2_1_5
         }
 
         /// <summary>
-        /// Raised by a chosen grid item and passed to the listening state.
+        /// Raised by a tapped numbered button and passed to the play state.
         /// </summary>
         public void ChooseItemExecute(UIItem item)
         {
