@@ -47,8 +47,8 @@ namespace Games.Game_1_2_1_6
                     throw new FormatException(string.Format("Invalid config format, cell=F{0}", row + 1));
 
                 // Milliseconds to seconds: 1500 → 1.5 s.
-                config.ShowTime = (float)(showTime * 0.001f);
-                config.ShowDelay = (float)(showDelay * 0.001f);
+                config.ShowTime = showTime * 0.001f;
+                config.ShowDelay = showDelay * 0.001f;
 
                 Stages[i] = config;
             }
