@@ -60,8 +60,8 @@ namespace Games.Game_1_2_1_6
         {
             // Top-left cell origin: x is −1 offset and y is +1 offset, so cells 0..2 lie centred
             // around zero.
-            var width = -2 * _gameboardPanel.ItemsOffset.x * 0.5f;
-            var height = 2 * _gameboardPanel.ItemsOffset.y * 0.5f;
+            var xStart = -2 * _gameboardPanel.ItemsOffset.x * 0.5f;
+            var yStart = 2 * _gameboardPanel.ItemsOffset.y * 0.5f;
 
             const int count = 9;
             var randomList = new List<int>();
@@ -73,14 +73,14 @@ namespace Games.Game_1_2_1_6
 
             for (int i = 0; i < count; i++)
             {
-                var random = randomList[i];
+                var cell = randomList[i];
                 // Cell index to grid: for example, 7 → column 1, row 2.
-                var column = (random % GameConfig.Columns);
-                var row = (random - column) / 3;
+                var column = (cell % GameConfig.Columns);
+                var row = (cell - column) / GameConfig.Columns;
 
                 var item = _gameboardPanel.ItemsPool.GetObject<UIItem>(false);
-                item.transform.localPosition = new Vector3(width + _gameboardPanel.ItemsOffset.x * column,
-                                                           height - _gameboardPanel.ItemsOffset.y * row);
+                item.transform.localPosition = new Vector3(xStart + _gameboardPanel.ItemsOffset.x * column,
+                                                           yStart - _gameboardPanel.ItemsOffset.y * row);
                 // Ids run 1..9 in pool order, while positions are shuffled.
                 item.Id = i + 1;
                 item.SetLabelText((i + 1).ToString());
