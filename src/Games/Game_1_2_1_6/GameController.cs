@@ -39,13 +39,13 @@ namespace Games.Game_1_2_1_6
             Items = new List<UIItem>();
             ItemsSequence = new List<UIItem>();
 
-            IStateMachineState[] items = {
+            IStateMachineState[] states = {
                 new CreateStageState(),
                 new MemorizeState(),
                 new PlayState()
             };
 
-            StateMachine.AddStates(items);
+            StateMachine.AddStates(states);
             StateMachine.Execute();
         }
 

@@ -38,13 +38,13 @@ namespace Games.Game_1_2_1_7
             // Items is a shuffled deck; ItemsSequence holds the items drawn from it so far.
             ItemsSequence = new List<UIItem>();
 
-            IStateMachineState[] items = {
+            IStateMachineState[] states = {
                 new CreateStageState(),
                 new MemorizeState(),
                 new PlayState()
             };
 
-            StateMachine.AddStates(items);
+            StateMachine.AddStates(states);
             StateMachine.Execute();
         }
 
