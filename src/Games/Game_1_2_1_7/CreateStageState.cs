@@ -86,7 +86,7 @@ namespace Games.Game_1_2_1_7
 
             // Cap of 12 items; once it is exceeded the oldest item goes back to the end of the
             // deck, keeping the window a rolling one.
-            var size = 12;
+            var size = GameConfig.Columns * GameConfig.Rows;
 
             if (_game.ItemsSequence.Count > size || removeLast)
             {

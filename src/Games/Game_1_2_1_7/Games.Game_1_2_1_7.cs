@@ -88,7 +88,7 @@ namespace Games.Game_1_2_1_7
         /// </summary>
         private void RandomizeItems()
         {
-            int itemsCount = 12;
+            int itemsCount = GameConfig.Columns * GameConfig.Rows;
             // Columns sit at -x, 0 and +x. Rows start at +y and go down by y each row.
             float xStart = -2f * _gameboardPanel.ItemsOffset.x * 0.5f;
             float yStart = 2f * _gameboardPanel.ItemsOffset.y * 0.5f;
@@ -101,9 +101,9 @@ namespace Games.Game_1_2_1_7
 
             for (int i = 0; i < _game.ItemsSequence.Count; i++)
             {
-                int rowIndex = indices[i];
-                int columnIndex = rowIndex % 3;
-                int row = (rowIndex - columnIndex) / 3;
+                int cell = indices[i];
+                int columnIndex = cell % GameConfig.Columns;
+                int row = (cell - columnIndex) / GameConfig.Columns;
                 var item = _game.ItemsSequence[i];
                 item.transform.localPosition = new Vector3(
                     xStart + _gameboardPanel.ItemsOffset.x * columnIndex,
@@ -141,7 +141,8 @@ namespace Games.Game_1_2_1_7
 
         private void _memorizePanel_CloseSequenceFinishEvent()
         {
-            // The memorize phase leads into CreateStageState, which is not defined in this file.
+            // The memorize phase leads back into CreateStageState, which adds the item to find and
+            // moves on to PlayState.
             StateMachine.Transit<CreateStageState>();
         }
     }
@@ -198,7 +199,7 @@ namespace Games.Game_1_2_1_7
 
         private void RandomizeItems()
         {
-            int itemsCount = 12;
+            int itemsCount = GameConfig.Columns * GameConfig.Rows;
             float xStart = -2f * _gameboardPanel.ItemsOffset.x * 0.5f;
             float yStart = 2f * _gameboardPanel.ItemsOffset.y * 0.5f;
 
@@ -210,9 +211,9 @@ namespace Games.Game_1_2_1_7
 
             for (int i = 0; i < _game.ItemsSequence.Count; i++)
             {
-                int rowIndex = indices[i];
-                int columnIndex = rowIndex % 3;
-                int row = (rowIndex - columnIndex) / 3;
+                int cell = indices[i];
+                int columnIndex = cell % GameConfig.Columns;
+                int row = (cell - columnIndex) / GameConfig.Columns;
                 var item = _game.ItemsSequence[i];
                 item.transform.localPosition = new Vector3(
                     xStart + _gameboardPanel.ItemsOffset.x * columnIndex,
