@@ -40,7 +40,7 @@ namespace Games.Game_1_2_1_7
         }
 
         /// <summary>
-        /// MemorizeState waits on this event before moving to PlayState.
+        /// MemorizeState waits on this event before moving back to CreateStageState.
         /// </summary>
         public void CloseSequenceFinishExecute()
         {
