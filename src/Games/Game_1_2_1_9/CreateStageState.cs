@@ -33,7 +33,7 @@ namespace Games.Game_1_2_1_9 {
         /// Three items per row, rounded up: 7 items give 3 rows.
         /// </summary>
         public int RowsCount {
-            get { return Mathf.CeilToInt(_game.StageConfig.ItemsCount / 3f); }
+            get { return Mathf.CeilToInt(_game.StageConfig.ItemsCount / (float)GameConfig.Columns); }
         }
 
         private void CreateLevel() {
@@ -47,9 +47,9 @@ namespace Games.Game_1_2_1_9 {
                 float offsetY = startY - j * _gameboardPanel.ItemsOffset.y;
                 // The last row can be short, so each row is centred on its own column count: 7
                 // items give rows of 3, 3 and 1.
-                int columns = Mathf.Clamp(itemsCount, 0, 3);
+                int columns = Mathf.Clamp(itemsCount, 0, GameConfig.Columns);
                 float offsetX = (columns - 1) * _gameboardPanel.ItemsOffset.x * 0.5f;
-                for (int i = 0; i < 3; i++) {
+                for (int i = 0; i < GameConfig.Columns; i++) {
                     float x = i * _gameboardPanel.ItemsOffset.x - offsetX;
                     UIItem item = _gameboardPanel.ItemsPool.GetObject<UIItem>(false);
                     item.transform.localPosition = new Vector3(x, offsetY);                    

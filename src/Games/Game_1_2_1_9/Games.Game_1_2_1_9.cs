@@ -17,7 +17,7 @@ namespace Games.Game_1_2_1_9
     public class GameConfig : SharedGameConfig
     {
         /// <summary>
-        /// Board width in items. It is not used inside this file.
+        /// Board width in items.
         /// </summary>
         public const int Columns = 3;
 
