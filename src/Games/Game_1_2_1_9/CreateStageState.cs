@@ -42,7 +42,6 @@ namespace Games.Game_1_2_1_9 {
             // y = 100.
             float startY = (rows -1) * _gameboardPanel.ItemsOffset.y * 0.5f;
             int itemsCount = _game.StageConfig.ItemsCount;
-            int itemId = 0;
             for (int j = 0; j < rows; j++) {
                 float offsetY = startY - j * _gameboardPanel.ItemsOffset.y;
                 // The last row can be short, so each row is centred on its own column count: 7
@@ -55,7 +54,6 @@ namespace Games.Game_1_2_1_9 {
                     item.transform.localPosition = new Vector3(x, offsetY);                    
                     _game.Items.Add(item);
                     itemsCount--;
-                    itemId++;
                     // Stops mid-row once every item is placed, so the pool hands out exactly
                     // ItemsCount items.
                     if (itemsCount == 0) break;
@@ -63,17 +61,17 @@ namespace Games.Game_1_2_1_9 {
             }
             // Only the first play picks a fresh set of distinct sprites; later plays reuse
             // CurrentItems, which PlayState rewrites. This needs ItemsCount to be no more than
-            // Sprites.Length, or rnd[m] goes out of range.
+            // Sprites.Length, or spriteIndexes[m] goes out of range.
             if (_game.FirstTimePlay) {
-                var rnd = new System.Collections.Generic.List<int>();
+                var spriteIndexes = new System.Collections.Generic.List<int>();
                 for (int k = 0; k < _gameboardPanel.Sprites.Length; k++) {
-                    rnd.Add(k);
+                    spriteIndexes.Add(k);
                 }
-                rnd.Shuffle();
+                spriteIndexes.Shuffle();
                 for (int m = 0; m < _game.StageConfig.ItemsCount; m++) {
-                    _game.CurrentItems.Add(rnd[m]);
+                    _game.CurrentItems.Add(spriteIndexes[m]);
                 }
-                rnd.Clear();
+                spriteIndexes.Clear();
             }
 
         }

@@ -130,8 +130,7 @@ namespace Games.Game_1_2_1_9
             {
                 if (Level >= 3)
                 {
-                    var isCompletePicsWithoutError = PuzzlesSystem.CompletePuzzle(GamePuzzle.PicsWithoutError);
-                    if (isCompletePicsWithoutError)
+                    if (PuzzlesSystem.CompletePuzzle(GamePuzzle.PicsWithoutError))
                         UIPuzzleBonus.ShowBonusWindow();
                 }
             }

@@ -61,15 +61,15 @@ namespace Games.Game_1_2_1_9 {
             // reachable.
             _repeat = Random.Range(_game.StageConfig.RepeatItemsMin, _game.StageConfig.RepeatItemsMax + 1);            
             _previousItems = new System.Collections.Generic.List<int>(_game.CurrentItems);
-            var rnd = new System.Collections.Generic.List<int>();            
+            var unseenSprites = new System.Collections.Generic.List<int>();            
             for (int i = 0; i < _gameboardPanel.Sprites.Length; i++) {
                 // The new items are drawn only from sprites that were not in the old set, so only
                 // the kept items count as repeats.
                 if (!_game.CurrentItems.Contains(i)) {
-                    rnd.Add(i);
+                    unseenSprites.Add(i);
                 }
             }
-            rnd.Shuffle();
+            unseenSprites.Shuffle();
             // Dropping the last pick can leave fewer than _repeat carried items; _repeat is cut to
             // them, as _repeat correct taps are required to win.
             _game.CurrentItems.Remove(_lastItem);
@@ -79,11 +79,11 @@ namespace Games.Game_1_2_1_9 {
             }
             int offset = 0;
             // Fills back up to ItemsCount with unseen sprites. This needs enough sprites outside
-            // the old set, or rnd[offset] goes out of range.
+            // the old set, or unseenSprites[offset] goes out of range.
             while (_game.CurrentItems.Count < _game.StageConfig.ItemsCount) {
-                _game.CurrentItems.Add(rnd[offset++]);
+                _game.CurrentItems.Add(unseenSprites[offset++]);
             }
-            rnd.Clear();
+            unseenSprites.Clear();
             _game.CurrentItems.Shuffle();
         }
 
