@@ -27,9 +27,9 @@ namespace Games.Game_1_2_1_10
             float totalOffsetY = (GameConfig.Rows - 1) * _gameboardPanel.ItemsOffset.y * 0.5f;
             
             // ItemsCount must not exceed 16 cells, or indexes[i] runs out of range.
-            int items = GameConfig.Columns * GameConfig.Rows;
+            int cellsCount = GameConfig.Columns * GameConfig.Rows;
             var indexes = new List<int>();
-            for (int i = 0; i < items; i++)
+            for (int i = 0; i < cellsCount; i++)
             {
                 indexes.Add(i);
             }

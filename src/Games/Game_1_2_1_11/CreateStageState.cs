@@ -31,16 +31,16 @@ namespace Games.Game_1_2_1_11
             float totalOffsetY = (GameConfig.Rows - 1) * _gameboardPanel.ItemsOffset.y * 0.5f;
             
             // The first EmptyCells shuffled indexes are holes: no cell is placed there.
-            int items = GameConfig.Columns * GameConfig.Rows;
+            int cellsCount = GameConfig.Columns * GameConfig.Rows;
             var indexes = new List<int>();
-            for (int i = 0; i < items; i++)
+            for (int i = 0; i < cellsCount; i++)
             {
                 indexes.Add(i);
             }
             indexes.Shuffle();
-            var empty = indexes.GetRange(0, Mathf.Clamp(_game.StageConfig.EmptyCells, 0, items - 1));
+            var empty = indexes.GetRange(0, Mathf.Clamp(_game.StageConfig.EmptyCells, 0, cellsCount - 1));
 
-            for (int index = 0; index < items; index++)
+            for (int index = 0; index < cellsCount; index++)
             {
                 if (empty.Contains(index))
                     continue;
