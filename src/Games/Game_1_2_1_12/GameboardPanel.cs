@@ -24,7 +24,7 @@ namespace Games.Game_1_2_1_12
         [SerializeField]
         private float _alternateScale = 1f;
 
-        private float _scales = 1f;
+        private float _currentScale = 1f;
 
         public event Action<UIItem> ChooseItemEvent;
 
@@ -56,15 +56,15 @@ namespace Games.Game_1_2_1_12
         /// <summary>
         /// The scale set by SetScale.
         /// </summary>
-        public float Scales
+        public float CurrentScale
         {
-            get { return _scales; }
+            get { return _currentScale; }
         }
 
         public void SetScale(bool alternate)
         {
-            _scales = alternate ? _alternateScale : _scale;
-            transform.localScale = new Vector3(_scales, _scales, 1f);
+            _currentScale = alternate ? _alternateScale : _scale;
+            transform.localScale = new Vector3(_currentScale, _currentScale, 1f);
         }
 
         /// <summary>

@@ -39,8 +39,8 @@ namespace Games.Game_1_2_1_12
 
             _gameboardPanel = Game.Canvas.GetPanel<GameboardPanel>();
             _gameboardPanel.ChooseItemEvent += _gameboardPanel_ChooseItemEvent;
-            // Boards of size 5 or more get the alternate scale; the drag math divides by Scales,
-            // so both must agree.
+            // Boards of size 5 or more get the alternate scale; the drag math divides by
+            // CurrentScale, so both must agree.
             _gameboardPanel.SetScale(_game.StageConfig.Size >= 5);
             _gameboardPanel.Open();
 
@@ -177,7 +177,7 @@ namespace Games.Game_1_2_1_12
                 position.y = (position.y - 0.5f) * relativeWidgetBounds.size.y;
 
                 // Undoes the board scale so the position is in the line's local units.
-                position /= _gameboardPanel.Scales;
+                position /= _gameboardPanel.CurrentScale;
 
                 Vector3 direction = position - line.transform.localPosition;
                 float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
