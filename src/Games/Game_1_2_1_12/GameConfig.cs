@@ -44,7 +44,7 @@ namespace Games.Game_1_2_1_12
                     throw new FormatException(string.Format("Invalid config format, cell=F{0}", row + 1));
 
                 // Milliseconds to seconds: 800 → 0.8 s.
-                config.ShowTime = (float)(showTime * 0.001f);
+                config.ShowTime = showTime * 0.001f;
 
                 Stages[i] = config;
             }

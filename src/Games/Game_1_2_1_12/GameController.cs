@@ -9,7 +9,7 @@ namespace Games.Game_1_2_1_12
     public class GameController : Game
     {
         /// <summary>
-        /// Not known for this game.
+        /// Empty: this game has no spreadsheet id.
         /// </summary>
         public override string SpreadsheetId
         {
