@@ -16,8 +16,7 @@ namespace Games.Game_1_2_2_1 {
         /// The rows are not read into Stages, so Stages stays null.
         /// </summary>
         public override string[,] Load(string csv) {
-            var grid = base.Load(csv);
-            return grid;
+            return base.Load(csv);
         }
     }
 

@@ -22,9 +22,7 @@ namespace Games.Game_1_2_2_2
         /// </summary>
         public override string[,] Load(string csv)
         {
-            var list = base.Load(csv);
-
-            return list;
+            return base.Load(csv);
         }
 
     }
