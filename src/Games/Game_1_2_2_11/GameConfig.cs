@@ -18,21 +18,20 @@ namespace Games.Game_1_2_2_11
         
         public override string[,] Load(string csv)
         {
-            var rows = base.Load(csv);
+            var matrix = base.Load(csv);
             
-            const int offset = 4;
             // The first four rows are headers. GetUpperBound is the last index, not the length, so
             // with an upper bound of 9 there are 5 stages in rows 4 to 8.
-            var count = rows.GetUpperBound(1) - offset;
+            var count = matrix.GetUpperBound(1) - StagesOffset;
             
             Stages = new GameStageConfig[count];
             
             for (var i = 0; i < count; i++)
             {
-                var row = i + offset;
+                var row = i + StagesOffset;
                 var stage = new GameStageConfig();
 
-                if (!int.TryParse(rows[3, row], out stage.ItemsCount))
+                if (!int.TryParse(matrix[3, row], out stage.ItemsCount))
                 {
                     // Cells are reported in spreadsheet terms: column index 3 is D and the row is
                     // one-based.
@@ -42,7 +41,7 @@ namespace Games.Game_1_2_2_11
                 Stages[i] = stage;
             }
 
-            return rows;
+            return matrix;
         }
     }
 }

@@ -21,21 +21,20 @@ namespace Games.Game_1_2_2_12
         
         public override string[,] Load(string csv)
         {
-            var rows = base.Load(csv);
+            var matrix = base.Load(csv);
             
-            const int offset = 4;
             // Four header rows come first; the upper bound is the last index, so one less than the
             // row count minus offset.
-            var count = rows.GetUpperBound(1) - offset;
+            var count = matrix.GetUpperBound(1) - StagesOffset;
             
             Stages = new GameStageConfig[count];
             
             for (var i = 0; i < count; i++)
             {
-                var row = i + offset;
+                var row = i + StagesOffset;
                 var stage = new GameStageConfig();
 
-                if (!int.TryParse(rows[3, row], out stage.Cats))
+                if (!int.TryParse(matrix[3, row], out stage.Cats))
                 {
                     throw new FormatException(string.Format("Invalid config format, cell=D{0}", row + 1));
                 }
@@ -43,12 +42,12 @@ namespace Games.Game_1_2_2_12
                 // AnswerTime is entered in milliseconds as a whole number; 1500 becomes 1.5
                 // seconds.
                 int t;
-                if (!int.TryParse(rows[4, row], out t))
+                if (!int.TryParse(matrix[4, row], out t))
                 {
                     throw new FormatException(string.Format("Invalid config format, cell=E{0}", row + 1));
                 }
 
-                if (!int.TryParse(rows[5, row], out stage.ColorStep))
+                if (!int.TryParse(matrix[5, row], out stage.ColorStep))
                 {
                     throw new FormatException(string.Format("Invalid config format, cell=F{0}", row + 1));
                 }
@@ -58,7 +57,7 @@ namespace Games.Game_1_2_2_12
                 Stages[i] = stage;
             }
 
-            return rows;
+            return matrix;
         }
     }
 }

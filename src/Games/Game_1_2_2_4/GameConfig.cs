@@ -23,18 +23,17 @@ namespace Games.Game_1_2_2_4
 
         public override string[,] Load(string csv)
         {
-            var list = base.Load(csv);
+            var matrix = base.Load(csv);
 
             // Stage rows begin at table row 4; there are GetUpperBound(1) - 4 of them, one fewer
             // than the rows from 4 onward.
-            var row = 4;
-            var count = list.GetUpperBound(1) - row;
+            var count = matrix.GetUpperBound(1) - StagesOffset;
 
             Stages = new GameStageConfig[count];
 
             for (int i = 0; i < count; i++)
             {
-                var o = i + row;
+                var row = i + StagesOffset;
 
                 /**
 				 * D - ItemsCount
@@ -43,30 +42,30 @@ namespace Games.Game_1_2_2_4
 				 * 
 				 */
 
-                var data = list[5, o].Split(new[] { ',' });
+                var data = matrix[5, row].Split(new[] { ',' });
                 var stage = new GameStageConfig();
 
-                if (!int.TryParse(list[3, o], out stage.ItemsCount))
+                if (!int.TryParse(matrix[3, row], out stage.ItemsCount))
                 {
-                    throw new FormatException($"Invalid config format, cell=D{o + 1}");
+                    throw new FormatException($"Invalid config format, cell=D{row + 1}");
                 }
-                if (!int.TryParse(list[4, o], out stage.TexCount))
+                if (!int.TryParse(matrix[4, row], out stage.TexCount))
                 {
-                    throw new FormatException($"Invalid config format, cell=E{o + 1}");
+                    throw new FormatException($"Invalid config format, cell=E{row + 1}");
                 }
                 if (!int.TryParse(data[0], out stage.Columns))
                 {
-                    throw new FormatException($"Invalid config format, cell=F{o + 1}");
+                    throw new FormatException($"Invalid config format, cell=F{row + 1}");
                 }
                 if (!int.TryParse(data[1], out stage.Rows))
                 {
-                    throw new FormatException($"Invalid config format, cell=F{o + 1}");
+                    throw new FormatException($"Invalid config format, cell=F{row + 1}");
                 }
 
                 Stages[i] = stage;
             }
 
-            return list;
+            return matrix;
         }
     }
 }
