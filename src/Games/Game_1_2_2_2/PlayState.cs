@@ -62,46 +62,46 @@ namespace Games.Game_1_2_2_2
         /// </summary>
         private void Randomize()
         {
-            var list = new List<int>();
+            var fontColorIds = new List<int>();
             for (int i = 0; i < 3; i++)
             {
                 if (i != _lastFontColorId)
                 {
-                    list.Add(i);
+                    fontColorIds.Add(i);
                 }
             }
-            list.Shuffle();            
-            _fontColorId = list[0];
+            fontColorIds.Shuffle();            
+            _fontColorId = fontColorIds[0];
 
-            var list2 = new List<int>();
+            var colorNameIds = new List<int>();
             for (int i = 0; i < 3; i++)
             {
                 if(i != _fontColorId)
                 {
-                    list2.Add(i);
+                    colorNameIds.Add(i);
                 }
             }
-            list2.Shuffle();            
-            _colorNameId = list2[0];
+            colorNameIds.Shuffle();            
+            _colorNameId = colorNameIds[0];
             
             _lastFontColorId = _fontColorId;
                  
-            list.Clear();
-            list2.Clear();
+            fontColorIds.Clear();
+            colorNameIds.Clear();
             
-            // list3 gives each button its answer id and text; list4 an unrelated label tint, so
-            // the button's colour cannot be used as a clue.
-            var list3 = new List<int>(new[] { 0, 1, 2 });
-            list3.Shuffle();
-            var list4 = new List<int>(new[] { 0, 1, 2 });
-            list4.Shuffle();
+            // answerIds gives each button its answer id and text; tintIds an unrelated label tint,
+            // so the button's colour cannot be used as a clue.
+            var answerIds = new List<int>(new[] { 0, 1, 2 });
+            answerIds.Shuffle();
+            var tintIds = new List<int>(new[] { 0, 1, 2 });
+            tintIds.Shuffle();
             for (int i = 0; i < 3; i++)
             {
-                _playPanel.SetupButton(i, list3[i], list4[i], _gameboardPanel.Names[list3[i]]);
+                _playPanel.SetupButton(i, answerIds[i], tintIds[i], _gameboardPanel.Names[answerIds[i]]);
             }
            
-            list3.Clear();
-            list4.Clear();            
+            answerIds.Clear();
+            tintIds.Clear();            
         }
 
         private void _gameboardPanel_ChooseItemEvent(UIItem selectedItem)
