@@ -68,7 +68,7 @@ namespace Games.Game_1_2_2_11
 
             // The puzzle bonus is granted only for a score of at least 100 with no triangle bin
             // chosen during the run.
-            if (IsBonusValid && Score >= 100 && PuzzlesSystem.CompletePuzzle(GamePuzzle.SorterWithoutTris))
+            if (IsBonusValid && Score >= PuzzlesSystem.SorterWithoutTrisScore && PuzzlesSystem.CompletePuzzle(GamePuzzle.SorterWithoutTris))
             {
                 UIPuzzleBonus.ShowBonusWindow();
             }

@@ -77,9 +77,9 @@ namespace Games.Game_1_2_2_12
 
             // Top-left cell of a 4-column, 5-row grid centred on the panel: x is -1.5 offsets, y
             // is +2 offsets, so the columns run -1.5 to +1.5 and the rows +2 to -2.
-            var x = -3f * _gameboardPanel.ItemsOffset.x * 0.5f;
-            var y = 4f * _gameboardPanel.ItemsOffset.y * 0.5f;
-            var n = 20;
+            var x = -(GameConfig.Columns - 1) * _gameboardPanel.ItemsOffset.x * 0.5f;
+            var y = (GameConfig.Rows - 1) * _gameboardPanel.ItemsOffset.y * 0.5f;
+            var n = GameConfig.Columns * GameConfig.Rows;
             var ids = new List<int>();
             // Ids below 20 - Cats come from the owl pool and the last Cats ids from the cat pool;
             // e.g. Cats = 3 gives owls 0..16 and cats 17..19.
@@ -97,14 +97,14 @@ namespace Games.Game_1_2_2_12
             for (int i = 0; i < n; i++)
             {
                 // j is the column (0..3) and k the row (0..4) of cell i.
-                var j = i % 4;
-                var k = (i - j) / 4;
-                var Id = ids[i];
-                var characterPool = Id < (n - _game.StageConfig.Cats) ? _gameboardPanel.OwlsPool : _gameboardPanel.CatsPool;
+                var j = i % GameConfig.Columns;
+                var k = (i - j) / GameConfig.Columns;
+                var id = ids[i];
+                var characterPool = id < (n - _game.StageConfig.Cats) ? _gameboardPanel.OwlsPool : _gameboardPanel.CatsPool;
 
                 var item = characterPool.GetObject<CharacterItem>(false);
                 item.transform.localPosition = new Vector3(x + _gameboardPanel.ItemsOffset.x * j, y - _gameboardPanel.ItemsOffset.y * k);                    
-                item.UIItem.Id = Id;
+                item.UIItem.Id = id;
                 item.gameObject.SetActive(true);
                 _items.Add(item);
             }
@@ -137,7 +137,7 @@ namespace Games.Game_1_2_2_12
         private void UpdateState()
         {
             _isComplete = false;
-            int n = 20;
+            int n = GameConfig.Columns * GameConfig.Rows;
             LeanTween.cancel(_playPanel.gameObject);
             // The target is drawn only from owl ids, so a cat can never be the correct tap.
             _currentId = Random.Range(0, n - _game.StageConfig.Cats);

@@ -66,7 +66,7 @@ namespace Games.Game_1_2_2_3
                     {
                         // Compared before the suffix is added below, so only the plain bird sprite
                         // name counts.
-                        if (item.GetSprite() == "bird")
+                        if (item.GetSprite() == PuzzlesSystem.FindBirdsSpriteName)
                         {
                             found = true;
                         }
