@@ -46,7 +46,7 @@ namespace Games.Game_1_2_2_1 {
             // ItemDirection runs 0 to 3 in cyclic order, so adding 2 modulo 4 gives the opposite
             // direction.
             _direction = (ItemDirection)Random.Range(0, 4);
-            _reverse = Random.Range(0, 2) == 0 ? false : true;
+            _reverse = Random.Range(0, 2) != 0;
             if (!_reverse) {
                 _infoPanel.UpdateDescription(Game.GameName + "_Info_1");
             } else {

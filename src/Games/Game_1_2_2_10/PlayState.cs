@@ -69,8 +69,8 @@ namespace Games.Game_1_2_2_10
         {
             _isComplete = false;
 
-            // Progress zero means a fresh run, so the first token is the one asked about;
-            // otherwise the index carries over between stages.
+            // At progress zero (a new run, a new level, or a failure that took the last success
+            // back) the first token is the one asked about; otherwise the index carries over.
             if (_game.Progress == 0)
             {
                 _currentItem = 0;
