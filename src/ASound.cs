@@ -27,7 +27,7 @@ public class ASound : MonoBehaviour
 
     private float _volumeMusicST;
     private float _volumeMusicDT;
-    private bool _volimePlay;
+    private bool _fadeIn;
 
     private float _volumeMusicStopTime;
     
@@ -55,13 +55,13 @@ public class ASound : MonoBehaviour
         
         for (int i = 0; i < Current.Effects.Length; i++)
         {
-            var clip = Current.Effects[i];
-            if (clip.Name == name)
+            var effect = Current.Effects[i];
+            if (effect.Name == name)
             {
                 // Volume is clamped to between 0.01 and 1.
-                Current.EffectSource.PlayOneShot(clip.Clip, scale.Between(0.01F, 1));
+                Current.EffectSource.PlayOneShot(effect.Clip, scale.Between(0.01F, 1));
                 // Returns the clip length so callers can wait for the sound to finish.
-                return clip.Clip.length;
+                return effect.Clip.length;
             }
         }
         Debug.LogWarning("Effect not found");
@@ -116,7 +116,7 @@ public class ASound : MonoBehaviour
         Current.MusicSource.clip = Current.Musics[index];
         Current.MusicSource.Play();
 
-        Current._volimePlay = true;
+        Current._fadeIn = true;
         Current._volumeMusicST = Time.time;
         Current._volumeMusicDT = duration;
         // The fade-out begins "duration" seconds before the clip ends, e.g. a 120 s clip with 3 s
@@ -136,7 +136,7 @@ public class ASound : MonoBehaviour
     {
         Current._volumeMusicST = Time.time;
         Current._volumeMusicDT = duration;
-        Current._volimePlay = false;
+        Current._fadeIn = false;
     }
 
     public void Update()
@@ -144,14 +144,14 @@ public class ASound : MonoBehaviour
         // Linear fade: 1.5 s into a 3 s fade-in, volume is MusicVolume × 0.5.
         if (_volumeMusicST + _volumeMusicDT >= Time.time)
         {
-            MusicSource.volume = _volimePlay
+            MusicSource.volume = _fadeIn
                 ? Mathf.Min(MusicVolume, MusicVolume*((Time.time - _volumeMusicST)/(_volumeMusicDT)))
                 : Mathf.Max(0, MusicVolume*(1 - (Time.time - _volumeMusicST)/(_volumeMusicDT)));
         }
         else if (_volumeMusicST != 0)
         {
             _volumeMusicST = 0;
-            if (_volimePlay)
+            if (_fadeIn)
             {
                 MusicSource.volume = MusicVolume;
             }

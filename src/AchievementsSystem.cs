@@ -267,7 +267,7 @@ public class AchievementsSystem : MonoBehaviour
         UpdateTotalPQAchievement(GameAchievement.PQ);
     }
     
-    private void ProgressSystem_IncreaseDaysInRowEvent(int obj)
+    private void ProgressSystem_IncreaseDaysInRowEvent(int daysInRow)
     {
         UpdateTrainingsAchievement();
     }

@@ -153,12 +153,12 @@ public class CharactersScreen : BaseScreen
         _currentPage = 0;
         _container.transform.localPosition = Vector3.zero;
 
-        string[] _Types = type == BodyType.Head ? BodyData.Heads : BodyData.Body;
+        string[] bodyNames = type == BodyType.Head ? BodyData.Heads : BodyData.Body;
         // Only as many buttons as both lists allow are filled; extra buttons keep whatever they
         // last showed.
-        for (int i = 0; i < Mathf.Min(_Types.Length, _buttons.Length); i++)
+        for (int i = 0; i < Mathf.Min(bodyNames.Length, _buttons.Length); i++)
         {
-            _buttons[i].SetBody(type, IsMan, _Types[i]);
+            _buttons[i].SetBody(type, IsMan, bodyNames[i]);
         }
 
         butSex.SetActive(true);

@@ -6,10 +6,10 @@ public class ConvertMoneyWindow : BaseWindow {
 
     private event Action onConvert;
 
-    public static void Open(string moneyFrom, string moeyTo, Action onSuccess) {
+    public static void Open(string moneyFrom, string moneyTo, Action onSuccess) {
         var window = UI.ShowWindow<ConvertMoneyWindow>("ConvertMoney", false);
         window.MoneyFrom.text = moneyFrom;
-        window.MoneyTo.text = moeyTo;
+        window.MoneyTo.text = moneyTo;
         // Assignment replaces any earlier callback, so only the latest opener is told about the
         // conversion.
         window.onConvert = onSuccess;

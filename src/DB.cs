@@ -27,7 +27,7 @@ public class DB
         GameProgress = new GameDB<GameProgressModel>("GameProgress");
         // Every local GameProgress save schedules an upload of the player record SaveTime seconds
         // later.
-        GameProgress.SaveDalayedEvent += SaveUserData;
+        GameProgress.SaveDelayedEvent += SaveUserData;
 
         GamePQ = new GameDB<GamePQModel>("GamePQ");
 
@@ -167,7 +167,7 @@ public class DB
     private static void OnExtendedData (Game.Remote.ExtendedPlayerData data)
     {
         // An empty field leaves the local table as it is. Saving GameProgress also schedules an
-        // upload through SaveDalayedEvent.
+        // upload through SaveDelayedEvent.
         if (!string.IsNullOrEmpty(data.progress))
         {
             GameProgress.LoadFromJson(data.progress);
@@ -330,7 +330,7 @@ public class GameDB<T> where T : IDBModel, new()
 
     public const float SaveTime = 3f;
     private GameObject _go;
-    public event Action SaveDalayedEvent;
+    public event Action SaveDelayedEvent;
 
     public GameDB (string table)
     {
@@ -457,8 +457,8 @@ public class GameDB<T> where T : IDBModel, new()
             LeanTween.delayedCall(_go, SaveTime, () =>
                 {
                     Debug.Log("SAVE DELAYED");
-                    if (SaveDalayedEvent != null)
-                        SaveDalayedEvent();
+                    if (SaveDelayedEvent != null)
+                        SaveDelayedEvent();
                 });
 
             if (successCallback != null)

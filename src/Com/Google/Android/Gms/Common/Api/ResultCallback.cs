@@ -11,6 +11,6 @@ namespace Com.Google.Android.Gms.Common.Api
 		/// Receives the finished call's result. R is constrained to Result, so getStatus is always
 		/// available.
 		/// </summary>
-		void onResult(R arg_Result_1);
+		void onResult(R result);
 	}
 }
