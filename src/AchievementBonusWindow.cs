@@ -58,11 +58,8 @@ public class AchievementBonusWindow : BaseWindow {
 
         MasterAudio.PlaySound(_showWindowSound);
 
-        bool secondTutorialActivated = false;
-
-        if (!secondTutorialActivated && !TutorialSystem.IsCompleteTutorial(GameTutorial.AchievementBiggerReward) && TutorialSystem.CompleteTutorial(GameTutorial.AchievementBiggerReward)) {
+        if (!TutorialSystem.IsCompleteTutorial(GameTutorial.AchievementBiggerReward) && TutorialSystem.CompleteTutorial(GameTutorial.AchievementBiggerReward)) {
             TutorialTooltipWindow.Open(GameTutorial.AchievementBiggerReward, 308, -18, TutorialTooltipWindow.CornerDirection.Bottom, true);
-            secondTutorialActivated = true;
         }
     }
 

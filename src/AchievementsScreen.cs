@@ -34,8 +34,7 @@ public class AchievementsScreen : BaseScreen
             _achievements[i].Sprite.color = achievement != null ? Color.white : _disabledColor;
         }
 
-        bool showTutorial = false;
-        if (!showTutorial && !TutorialSystem.IsCompleteTutorial(GameTutorial.UnlockTheNextLevelAchievement))
+        if (!TutorialSystem.IsCompleteTutorial(GameTutorial.UnlockTheNextLevelAchievement))
         {
             TutorialTooltipWindow.Open(
                 GameTutorial.UnlockTheNextLevelAchievement,
@@ -43,7 +42,6 @@ public class AchievementsScreen : BaseScreen
                 18,
                 TutorialTooltipWindow.CornerDirection.Top,
                 false);
-            showTutorial = true;
         }
     }
 
@@ -91,7 +89,6 @@ public class AchievementsScreen : BaseScreen
         _info.gameObject.SetActive(true);
         _info.text = Localization.Get(achievementId + "_" + value + "_Desc");
 
-        bool showTutorial = false;
         // Tapping any achievement completes the tooltip opened in Show, since that tooltip points
         // the player here.
         if (!TutorialSystem.IsCompleteTutorial(GameTutorial.UnlockTheNextLevelAchievement))
@@ -99,7 +96,7 @@ public class AchievementsScreen : BaseScreen
             TutorialSystem.CompleteTutorial(GameTutorial.UnlockTheNextLevelAchievement);
         }
 
-        if (!showTutorial && !TutorialSystem.IsCompleteTutorial(GameTutorial.DescriptionHere) &&
+        if (!TutorialSystem.IsCompleteTutorial(GameTutorial.DescriptionHere) &&
             TutorialSystem.CompleteTutorial(GameTutorial.DescriptionHere))
         {
             TutorialTooltipWindow.Open(
@@ -108,7 +105,6 @@ public class AchievementsScreen : BaseScreen
                 -18,
                 TutorialTooltipWindow.CornerDirection.Bottom,
                 false);
-            showTutorial = true;
         }
     }
 

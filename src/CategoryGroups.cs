@@ -113,8 +113,7 @@ public class CategoryGroups : MonoBehaviour
 		// completion callback.
 		if (_isDragging)
 			return;
-		var deltaX = Mathf.Abs(delta.x);
-		if (deltaX > _dragThreshold)
+		if (Mathf.Abs(delta.x) > _dragThreshold)
 		{
 			var oldGroup = _currentGroup;
 			// A positive delta.x goes back one page. The clamp keeps swipes past either end from

@@ -212,9 +212,8 @@ public class CharactersScreen : BaseScreen
         {
             return;
         }
-        float xValue = Mathf.Abs(delta.x);
 
-        if (xValue > _dragThreshold)
+        if (Mathf.Abs(delta.x) > _dragThreshold)
         {
             int prevPage = _currentPage;
             // A positive x drag goes back a page and a negative one goes forward; the page stays

@@ -439,9 +439,7 @@ public class GameDB<T> where T : IDBModel, new()
     /// </summary>
     public void Save (Action<T> successCallback = null, Action failedCallback = null)
     {
-        var userId = UserId;
-
-        var filePath = GetFilePath(Table, userId);
+        var filePath = GetFilePath(Table, UserId);
 
         Debug.LogFormat("Save GameDB: Table:\"{0}\", UserId=\"{1}\"", Table, UserId);
 
