@@ -69,7 +69,7 @@ public class AUIGrid : MonoBehaviour
 		float fy = 0;
 		
 		int activeElements = 0;
-		// This count includes inactive children regardless of hideInactive, so centring can be
+		// This count leaves out inactive children regardless of hideInactive, so centring can be
 		// offset when hideInactive is false.
 		for (int i = 0; i < myTrans.childCount; i++)
 			if (myTrans.GetChild(i).GetActive())

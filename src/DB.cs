@@ -192,7 +192,7 @@ public class PQModel
 {
     /// <summary>
     /// Skill scores for memory, attention and thinking. The upload sends Average*100 truncated,
-    /// e.g. (0.6, 0.9, 0.3) gives 0.6, which is sent as 60.
+    /// e.g. (0.5, 1, 0) gives 0.5, which is sent as 50.
     /// </summary>
     public float M, A, T;
 
