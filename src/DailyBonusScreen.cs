@@ -24,7 +24,7 @@ public class DailyBonusScreen : BaseScreen
         _coinIcon.spriteName = CurrencyValue.Currency == Currency.Daliton ? "blue_coin" : "gold_coin";
         _coinIcon.MakePixelPerfect();
         // The description is hidden from day 4 onward.
-        _description.SetActive(day < 4);
+        _description.SetActive(day < ProgressSystem.DailyBonusesCount);
 
         // The pointer is placed over the current day's marker; a streak longer than the marker
         // array throws, which is logged so the rest of the screen still fills in.
