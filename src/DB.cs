@@ -27,7 +27,7 @@ public class DB
         GameProgress = new GameDB<GameProgressModel>("GameProgress");
         // Every local GameProgress save schedules an upload of the player record SaveTime seconds
         // later.
-        GameProgress.SaveDalayedEvent += SaveUserData;
+        GameProgress.SaveDelayedEvent += SaveUserData;
 
         GamePQ = new GameDB<GamePQModel>("GamePQ");
 
@@ -167,7 +167,7 @@ public class DB
     private static void OnExtendedData (Game.Remote.ExtendedPlayerData data)
     {
         // An empty field leaves the local table as it is. Saving GameProgress also schedules an
-        // upload through SaveDalayedEvent.
+        // upload through SaveDelayedEvent.
         if (!string.IsNullOrEmpty(data.progress))
         {
             GameProgress.LoadFromJson(data.progress);
@@ -192,7 +192,7 @@ public class PQModel
 {
     /// <summary>
     /// Skill scores for memory, attention and thinking. The upload sends Average*100 truncated,
-    /// e.g. (0.6, 0.9, 0.3) gives 0.6, which is sent as 60.
+    /// e.g. (0.5, 1, 0) gives 0.5, which is sent as 50.
     /// </summary>
     public float M, A, T;
 
@@ -330,7 +330,7 @@ public class GameDB<T> where T : IDBModel, new()
 
     public const float SaveTime = 3f;
     private GameObject _go;
-    public event Action SaveDalayedEvent;
+    public event Action SaveDelayedEvent;
 
     public GameDB (string table)
     {
@@ -439,9 +439,7 @@ public class GameDB<T> where T : IDBModel, new()
     /// </summary>
     public void Save (Action<T> successCallback = null, Action failedCallback = null)
     {
-        var userId = UserId;
-
-        var filePath = GetFilePath(Table, userId);
+        var filePath = GetFilePath(Table, UserId);
 
         Debug.LogFormat("Save GameDB: Table:\"{0}\", UserId=\"{1}\"", Table, UserId);
 
@@ -457,8 +455,8 @@ public class GameDB<T> where T : IDBModel, new()
             LeanTween.delayedCall(_go, SaveTime, () =>
                 {
                     Debug.Log("SAVE DELAYED");
-                    if (SaveDalayedEvent != null)
-                        SaveDalayedEvent();
+                    if (SaveDelayedEvent != null)
+                        SaveDelayedEvent();
                 });
 
             if (successCallback != null)
