@@ -72,7 +72,7 @@ public class Engine : MonoBehaviour
             else
                 User.LaunchCountSuccessively.value = 1;
 
-            // Truncated to whole days, e.g. 2.9 days gives 3? no, gives 2.
+            // Truncated to whole days, e.g. 2.9 days gives 2.
             User.DaysLastLaunch =(int)diff.TotalDays;
         }
         User.LastLaunch.value = DateTime.Now;
@@ -86,23 +86,23 @@ public class Engine : MonoBehaviour
         // New daily games are chosen when at least a day has passed or none has ever been chosen.
         if (User.TrainingGameDays > 0 || string.IsNullOrEmpty(User.TrainingGameOne.value))
         {
-            var gamePull = new List<GameInfo>();
-            gamePull.AddRange(GamesSystem.GetGamesByKind(GameKind.Memory));
-            gamePull.AddRange(GamesSystem.GetGamesByKind(GameKind.Attention));
-            gamePull.AddRange(GamesSystem.GetGamesByKind(GameKind.Thinking));
+            var gamePool = new List<GameInfo>();
+            gamePool.AddRange(GamesSystem.GetGamesByKind(GameKind.Memory));
+            gamePool.AddRange(GamesSystem.GetGamesByKind(GameKind.Attention));
+            gamePool.AddRange(GamesSystem.GetGamesByKind(GameKind.Thinking));
 
             var attention = GamesSystem.GetAveragePQ(GameKind.Attention);
             var memory = GamesSystem.GetAveragePQ(GameKind.Memory);
-            var thonking = GamesSystem.GetAveragePQ(GameKind.Thinking);
+            var thinking = GamesSystem.GetAveragePQ(GameKind.Thinking);
 
             // Every kind whose average PQ ties for the highest adds its games, so equal averages
             // put several kinds in the first set.
             var firstSet = new List<GameInfo>();
-            if (attention >= memory && attention >= thonking)
+            if (attention >= memory && attention >= thinking)
                 firstSet.AddRange(GamesSystem.GetGamesByKind(GameKind.Attention));
-            if (memory >= attention && memory >= thonking)
+            if (memory >= attention && memory >= thinking)
                 firstSet.AddRange(GamesSystem.GetGamesByKind(GameKind.Memory));
-            if (thonking >= attention && thonking >= memory)
+            if (thinking >= attention && thinking >= memory)
                 firstSet.AddRange(GamesSystem.GetGamesByKind(GameKind.Thinking));
 
             var time = DateTime.Now;
@@ -114,7 +114,7 @@ public class Engine : MonoBehaviour
             User.TrainingGameStatus.value = 0;
 
             var game = firstSet.RandomItem();
-            Debug.Log("#Engine len: " + gamePull.Count);
+            Debug.Log("#Engine len: " + gamePool.Count);
             Debug.Log("#Engine firstGame: " + firstSet);
             Debug.Log("#Engine game is null: " + (game == null));
             // The first game must be available and not one of the two excluded names; this loops
@@ -123,18 +123,18 @@ public class Engine : MonoBehaviour
                 game = firstSet.RandomItem();
 
             User.TrainingGameOne.value = game.Name;
-            gamePull.Remove(game);
+            gamePool.Remove(game);
             // The second and third games come from the whole pool minus earlier picks, retries
             // included.
-            game = gamePull.RandomItem();
+            game = gamePool.RandomItem();
             while (game.Name == "Game_1_2_2_12" || game.Name == "Game_1_2_2_11")
-                game = gamePull.RandomItem();
+                game = gamePool.RandomItem();
             User.TrainingGameTwo.value = game.Name;
-            gamePull.Remove(game);
-            game = gamePull.RandomItem();
+            gamePool.Remove(game);
+            game = gamePool.RandomItem();
 
             while (game.Name == "Game_1_2_2_12" || game.Name == "Game_1_2_2_11")
-                game = gamePull.RandomItem();
+                game = gamePool.RandomItem();
 
             User.TrainingGameThree.value = game.Name;
         }
