@@ -30,9 +30,9 @@ public class GameObjectPool : MonoBehaviour
 
         for (int i = 0; i < Count; ++i)
         {
-            var obj = NGUITools.AddChild(Root, Prefab);
-            obj.SetActive(ActiveState);
-            Items.Add(obj);
+            var item = NGUITools.AddChild(Root, Prefab);
+            item.SetActive(ActiveState);
+            Items.Add(item);
         }
     }
 
