@@ -43,10 +43,10 @@ public class GamesSystem : MonoBehaviour
     {
         // Stores the total PQ at most once per local calendar day. If the clock moves backwards,
         // nothing is stored until the date passes the saved one again.
-        DateTime previousQPDate = GameProgress.Model.Progress.PQTimestamp.FromUnixTimestamp().Date;
+        DateTime previousPQDate = GameProgress.Model.Progress.PQTimestamp.FromUnixTimestamp().Date;
         DateTime currentDate = DateTime.Now.Date;
 
-        if (currentDate > previousQPDate)
+        if (currentDate > previousPQDate)
         {
             GameProgress.Model.Progress.PQTimestamp = currentDate.ToUnixTimestamp();
             GameProgress.Model.Progress.PreviousTotalPQ = GetTotalAveragePQ();
@@ -125,7 +125,7 @@ public class GamesSystem : MonoBehaviour
     /// <summary>
     /// Завершение игры, пересчитывает всё настолько, чтобы можно было без перезагрузки апдейтить UI
     /// </summary>
-    public static void CompleteGame(string game, int score, int pq)
+    public static void CompleteGame(string game, int score, int referenceScore)
     {
         GameModel gameModel = GetGameModel(game);
 
@@ -133,7 +133,7 @@ public class GamesSystem : MonoBehaviour
         UpdateGameModelScore(gameModel, score);
         // Must follow UpdateGameModelScore, because the PQ is computed from the lists it just
         // refreshed.
-        UpdateGameModelPQ(gameModel, pq);
+        UpdateGameModelPQ(gameModel, referenceScore);
 
         // Raised before saving so the UI can refresh immediately.
         if (PQChangedEvent != null)
@@ -319,7 +319,7 @@ public class GamesSystem : MonoBehaviour
     /// <summary>
     /// Обновление показателей PQ
     /// </summary>
-    public static void UpdateGameModelPQ(GameModel gameModel, int pq)
+    public static void UpdateGameModelPQ(GameModel gameModel, int referenceScore)
     {
         float score = 0f;
 
@@ -335,10 +335,10 @@ public class GamesSystem : MonoBehaviour
 
         // Up to six scores are averaged, three best and three last. The newest score sits in both
         // lists, so it counts twice. Example: plays 70, 90, 100, 80 give best 100, 90, 80 and last
-        // 80, 100, 90. That is 540 / 6 = 90, and with pq 100 the result is 0.9.
+        // 80, 100, 90. That is 540 / 6 = 90, and with referenceScore 100 the result is 0.9.
         score /= (gameModel.BestScores.Count + gameModel.LastScores.Count);
 
-        gameModel.PQ = score / pq;
+        gameModel.PQ = score / referenceScore;
     }
 
     #region головоломки
