@@ -415,7 +415,7 @@ public class GamesSystem : MonoBehaviour
 
         // Counts only the Purchased flag, so free games that were never bought do not count toward
         // the five.
-        if (!puzzleModel.Complete && GetPurchasedGamesCount() >= 5)
+        if (!puzzleModel.Complete && GetPurchasedGamesCount() >= PuzzlesSystem.OpenTrainersCount)
         {
             if (PuzzlesSystem.CompletePuzzle(GamePuzzle.OpenTrainers))
             {
