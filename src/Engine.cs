@@ -124,8 +124,8 @@ public class Engine : MonoBehaviour
 
             User.TrainingGameOne.value = game.Name;
             gamePool.Remove(game);
-            // The second and third games come from the whole pool minus earlier picks, retries
-            // included.
+            // The second and third games, and any retry after an excluded name, come from the whole
+            // pool minus earlier picks.
             game = gamePool.RandomItem();
             while (game.Name == "Game_1_2_2_12" || game.Name == "Game_1_2_2_11")
                 game = gamePool.RandomItem();
