@@ -102,7 +102,7 @@ public class ObjectsPool : MonoBehaviour
 
     private PooledObject InstantiatePooledObject()
     {
-        var obj = (PooledObject)Instantiate(_prefab);
+        var obj = Instantiate(_prefab);
         obj.transform.SetParent(_root, false);
         return obj;
     }

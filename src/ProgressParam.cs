@@ -20,7 +20,7 @@ public class ProgressParam<T> : BaseParam<T> {
 
     protected override T Get() {
         if (_get != null) {
-            return (T)_get();
+            return _get();
         }
 
         return base.Get();

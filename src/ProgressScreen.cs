@@ -75,12 +75,12 @@ public class ProgressScreen : BaseScreen {
         _currentGroup = page;
     }
 
-    private void ShowGroupPage(int @group, Dictionary<int, PQModel> @data) {
+    private void ShowGroupPage(int group, Dictionary<int, PQModel> data) {
         _progressCategory.Init();
         for (int i = 0; i < _categories.Length; i++) {
             _categories[i].Init(data, _currentDateRange);
         }
-        _currentGroup = @group;
+        _currentGroup = group;
         // The page is chosen by sliding the container left by one _distance per group, so group 2
         // sits at -2 * _distance on x.
         _container.transform.localPosition = Vector3.left * _currentGroup * _distance;
@@ -114,8 +114,7 @@ public class ProgressScreen : BaseScreen {
             return;
         }
 
-        float val = Mathf.Abs(delta.x);
-        if (val > _dragThreshold) {
+        if (Mathf.Abs(delta.x) > _dragThreshold) {
             var oldGroup = _currentGroup;
             // Dragging right (positive x) moves back a page and dragging left moves forward; the
             // result is held to pages 0 through 3.

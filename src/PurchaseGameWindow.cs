@@ -127,9 +127,7 @@ public class PurchaseGameWindow : BaseWindow
 	
 	void ProcessDrag(Vector2 delta)
 	{
-		float x = Mathf.Abs ( delta.x );
-		
-		if ( x > _dragThreshold )
+		if ( Mathf.Abs ( delta.x ) > _dragThreshold )
 		{
 			int lastPage = _currentPage;
 			

@@ -60,9 +60,8 @@ public class ShareIntent : MonoBehaviour
         yield return new WaitForEndOfFrame();
         yield return new WaitForEndOfFrame();
         SaveShareImage(GetShareImage());
-        var resultContent = string.Empty;
         // The path must match the file written by SaveShareImage.
-        ShareImage(Application.persistentDataPath + "/Screenshot.png", "subject", "Share", resultContent);
+        ShareImage(Application.persistentDataPath + "/Screenshot.png", "subject", "Share", string.Empty);
     }
 
     /// <summary>

@@ -52,8 +52,7 @@ public static class SharpExtension
         int counter = 0;
         for (int i = 0; i < list.Count; ++i)
         {
-            bool flag = func(list[i]);
-            if (flag) ++counter;
+            if (func(list[i])) ++counter;
         }
 
         return counter;
@@ -64,8 +63,7 @@ public static class SharpExtension
         int counter = 0;
         for (int i = 0, imax = list.Length; i < imax; ++i)
         {
-            bool flag = func(list[i]);
-            if (flag) ++counter;
+            if (func(list[i])) ++counter;
         }
 
         return counter;

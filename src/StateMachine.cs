@@ -182,8 +182,7 @@ public class StateMachine: IStateMachine
 		if(_currentState != null)
 			_currentState.OnExit();
 
-		IStateMachineState newState = _states[stateType];
-		_currentState = newState;
+		_currentState = _states[stateType];
 			
 
 		if(paramTypes.Length == 0)
