@@ -8,15 +8,15 @@ public class LeagueButton : MonoBehaviour
 	public UISprite Border;
 	public Color DeactivateColor = Color.gray;
 
-	private bool state = false;
+	private bool hasAccess = false;
 
     public void OnEnable()
     {
 		float pq = GamesSystem.GetTotalAveragePQ();
         // The range is half-open, so a PQ equal to MaxPm falls outside it. It is checked only on
         // enable.
-        state = pq >= MinPm && pq < MaxPm;
-		Border.color = (state ? Color.white : DeactivateColor);
+        hasAccess = pq >= MinPm && pq < MaxPm;
+		Border.color = (hasAccess ? Color.white : DeactivateColor);
     }
 
     public void OnClick()
@@ -29,7 +29,7 @@ public class LeagueButton : MonoBehaviour
 			return;
 		}
 		
-		if (state)
+		if (hasAccess)
 		{
 			UI.ShowScreen("TournamentScreen");
 		}

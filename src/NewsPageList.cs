@@ -32,12 +32,12 @@ public class NewsPageList : UIPageList
 
     void UpdateButtons()
     {
-        var today = News[CurrentPage].News.@event;
+        var newsEvent = News[CurrentPage].News.@event;
         var complete = News[CurrentPage].News.IsComplete;
         // Share entries get the share button, and other actionable entries get the event button.
         // Both are hidden once the entry is complete.
-        NewsEventButton.SetActive(!complete && today != NewsEvent.None && today != NewsEvent.Share);
-        NewsShareButton.SetActive(!complete && today == NewsEvent.Share);
+        NewsEventButton.SetActive(!complete && newsEvent != NewsEvent.None && newsEvent != NewsEvent.Share);
+        NewsShareButton.SetActive(!complete && newsEvent == NewsEvent.Share);
     }
 
     public void OnNewsEvent()

@@ -27,7 +27,7 @@ public class PurchaseGameWindow : BaseWindow
 	GameInfo _gameInfo;
 	GameType _gameType;
 	
-	public static void Open( string gameName, GameType _gameType )
+	public static void Open( string gameName, GameType gameType )
 	{          
 		GameInfo gameInfo = GamesSystem.GamesConfig.GetGameInfo( gameName );
 		
@@ -35,7 +35,7 @@ public class PurchaseGameWindow : BaseWindow
 		
 		window._gameName = gameName;
 		window._gameInfo = gameInfo;
-		window._gameType = _gameType;
+		window._gameType = gameType;
 		
 		window.UpdateTitle ( Localization.Get ( gameName + "_Name" ) );
 		window.UpdateDescription ( Localization.Get ( gameName + "_Desc" ) );

@@ -84,10 +84,10 @@ public class ShareIntent : MonoBehaviour
         AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
         // The file path is wrapped in a java.io.File so Uri.fromFile can turn it into a file Uri
         // for EXTRA_STREAM.
-        AndroidJavaObject uriObject = new AndroidJavaObject("java.io.File", imgFilePath);
-        AndroidJavaObject uriTwo = uriClass.CallStatic<AndroidJavaObject>("fromFile", uriObject);
+        AndroidJavaObject fileObject = new AndroidJavaObject("java.io.File", imgFilePath);
+        AndroidJavaObject fileUri = uriClass.CallStatic<AndroidJavaObject>("fromFile", fileObject);
 
-        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriTwo);
+        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), fileUri);
 
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
@@ -118,8 +118,8 @@ public class ShareIntent : MonoBehaviour
         // Make a new texture and read the active Render Texture into it.
         RenderTexture.active = ShareTexture;
 
-        var Image = new Texture2D(ShareTexture.width, ShareTexture.height, TextureFormat.RGB24, false);
-        Image.ReadPixels(new Rect(0, 0, ShareTexture.width, ShareTexture.height), 0, 0);
+        var image = new Texture2D(ShareTexture.width, ShareTexture.height, TextureFormat.RGB24, false);
+        image.ReadPixels(new Rect(0, 0, ShareTexture.width, ShareTexture.height), 0, 0);
 
         // Restore previously active render texture.
         RenderTexture.active = currentRT;
@@ -128,8 +128,8 @@ public class ShareIntent : MonoBehaviour
         // image.
         ShareObject.SetActive(false);
 
-        var png = Image.EncodeToPNG();
-        Destroy(Image);
+        var png = image.EncodeToPNG();
+        Destroy(image);
         return png;
     }
     #endregion

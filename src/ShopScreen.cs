@@ -132,7 +132,7 @@ public class ShopScreen : BaseScreen {
         }
     }
 
-    private void TryShowTutorial(float cornerX) {
+    private void TryShowTutorial(float cornerPosition) {
         // After the currency-type tooltip has been shown once in this visit, the next page switch
         // counts as changing currency and can open the follow-up tooltip.
         if (_chooseCurrencyBonusOpened) {
@@ -148,7 +148,7 @@ public class ShopScreen : BaseScreen {
         }
 
         if (!TutorialSystem.IsCompleteTutorial(GameTutorial.ChangeTheTypeOfCurrency)) {
-            TutorialTooltipWindow.Open(GameTutorial.ChangeTheTypeOfCurrency, 264, cornerX, TutorialTooltipWindow.CornerDirection.Top);
+            TutorialTooltipWindow.Open(GameTutorial.ChangeTheTypeOfCurrency, 264, cornerPosition, TutorialTooltipWindow.CornerDirection.Top);
             _chooseCurrencyBonusOpened = true;
             return;
         }

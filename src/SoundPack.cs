@@ -11,12 +11,12 @@ public class SoundPack : MonoBehaviour
     /// </summary>
     public float Play(string name)
     {
-        foreach (var clip in Items)
+        foreach (var item in Items)
         {
-            if (clip.Name == name)
+            if (item.Name == name)
             {
-                Source.PlayOneShot(clip.Clip);
-                return clip.Clip.length;
+                Source.PlayOneShot(item.Clip);
+                return item.Clip.length;
             }
         }
         Debug.LogWarning("Effect not found");
