@@ -44,7 +44,7 @@ public class PuzzlesScreen : BaseScreen {
         // The hidden puzzle completes on exactly the third tap in a row on its own fragment;
         // further taps do not call it again.
         if (_lastItemId == "Puzzle_" + (int)GamePuzzle.PuzzlePartHere &&
-            _itemClickCounter == 3) {
+            _itemClickCounter == PuzzlesSystem.PuzzlePartHereCount) {
             PuzzlesSystem.CompletePuzzle(GamePuzzle.PuzzlePartHere);
         }
     }

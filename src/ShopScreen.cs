@@ -169,7 +169,7 @@ public class ShopScreen : BaseScreen {
         if (_currentPage == 1)
             User.Money.value += AdsAwardMoney;
         else
-            User.PremMoney.value++;
+            User.PremMoney.value += AdsAwardPremMoney;
     }
 
     #endregion
