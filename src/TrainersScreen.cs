@@ -124,8 +124,7 @@ public class TrainersScreen : BaseScreen {
 
         // Switching to another category starts it on its first page; tapping the current one keeps
         // its page.
-        var modified = category != _selectedCategory;
-        if (modified) {
+        if (category != _selectedCategory) {
             category.ResetPage();
         }
         SelectCategory(category);

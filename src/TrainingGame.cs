@@ -36,8 +36,7 @@ public class TrainingGame : MonoBehaviour
 			PopupWindow.OpenLocolize(string.Empty, "lng_play_last_traing");
 			return;
 		}
-		bool canStart = GamesSystem.IsGameAvailable(Icon.spriteName);
-		if(canStart)
+		if(GamesSystem.IsGameAvailable(Icon.spriteName))
 		{
 				GameScreen.StartGame(Icon.spriteName, GameType.Practice);
 		}

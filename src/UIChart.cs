@@ -95,16 +95,13 @@ public class UIChart : MonoBehaviour
 
 	private void CreateLine(Vector2 start, Vector2 end)
 	{
-		var p1 = new Vector2(start.x, start.y);
-		var p2 = new Vector2(end.x, end.y);
-
 		// The sprite's length runs along its local up axis, so 90 is subtracted from the segment's
 		// angle. A rise of 20 over 20 gives 45, so the rotation is -45.
-		var angle = Angle(p1, p2) - 90;
-		var len = Vector2.Distance(p1, p2);
+		var angle = Angle(start, end) - 90;
+		var len = Vector2.Distance(start, end);
 
 		var line = _linesPool.GetObject<UISprite>();
-		line.transform.localPosition = p1;
+		line.transform.localPosition = start;
 		line.transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 		// The length is the segment length plus _additiveLineLen, truncated to whole pixels.
 		line.height = (int)(len + _additiveLineLen);
@@ -117,8 +114,7 @@ public class UIChart : MonoBehaviour
 		var dy = v1.y - v0.y;
 		var dx = v1.x - v0.x;
 		// Atan gives -90 to 90, which covers segments running left to right.
-		var angle = Mathf.Atan(dy / dx) * 180 / Mathf.PI;
-		return angle;
+		return Mathf.Atan(dy / dx) * 180 / Mathf.PI;
 	}
 	#endregion
 }

@@ -69,8 +69,7 @@ public class UIPageList : MonoBehaviour {
 		if (_isDragging)
 			return;
 		
-		float absX = Mathf.Abs(delta.x);
-		if (absX > _dragThreshold) {
+		if (Mathf.Abs(delta.x) > _dragThreshold) {
 			// Dragging right (positive x) goes to the previous page, and the result is clamped at
 			// both ends. The sound plays even when the page does not change.
 			SetPage(Mathf.Clamp(CurrentPage - (int)Mathf.Sign(delta.x), 0, PageCount - 1), true);

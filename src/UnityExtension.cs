@@ -105,7 +105,7 @@ public static class UnityExtension
 
     public static GameObject AddPrefab(this GameObject parent, GameObject prefab)
     {
-        GameObject go = Object.Instantiate(prefab) as GameObject;
+        GameObject go = Object.Instantiate(prefab);
         // With a null parent the instance keeps the prefab's own transform. Only a parented
         // instance gets zero position, identity rotation, unit scale and the parent's layer.
         if (go != null && parent != null)
@@ -134,7 +134,7 @@ public static class UnityExtension
 
     public static GameObject Create(this GameObject prefab, Vector3 localPosition, GameObject parent)
     {
-        GameObject go = Object.Instantiate(prefab, localPosition, Quaternion.identity) as GameObject;
+        GameObject go = Object.Instantiate(prefab, localPosition, Quaternion.identity);
         if (go != null)
         {
             Transform t = go.transform;
