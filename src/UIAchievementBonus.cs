@@ -33,13 +33,13 @@ public class UIAchievementBonus : MonoBehaviour
     protected void OnEnable()
     {
         AchievementsSystem.AchievementCompleteEvent += AchievementsSystem_AchievementCompleteEvent;
-        UISystem.ShowScreenEvent += Instance_ShowScreenEvent;
+        UISystem.ShowScreenEvent += UISystem_ShowScreenEvent;
     }
 
     protected void OnDisable()
     {
         AchievementsSystem.AchievementCompleteEvent -= AchievementsSystem_AchievementCompleteEvent;
-        UISystem.ShowScreenEvent -= Instance_ShowScreenEvent;
+        UISystem.ShowScreenEvent -= UISystem_ShowScreenEvent;
     }
 
     public static void ShowBonusWindow()
@@ -63,7 +63,7 @@ public class UIAchievementBonus : MonoBehaviour
         ProcessAchievementWindow();
     }
 
-    private void Instance_ShowScreenEvent(BaseScreen screen)
+    private void UISystem_ShowScreenEvent(BaseScreen screen)
     {
         ProcessAchievementWindow();
     }
@@ -88,13 +88,13 @@ public class UIAchievementBonus : MonoBehaviour
 
             if (_cachedAchievements.Count > 0)
             {
-                var temp = _cachedAchievements.Last();
+                var entry = _cachedAchievements.Last();
 
-                _achievementBonusWindow.GameAchievement = temp.Key;
-                _achievementBonusWindow.Level = temp.Value;
+                _achievementBonusWindow.GameAchievement = entry.Key;
+                _achievementBonusWindow.Level = entry.Value;
                 // Levels start at 1, so level 3 reads Achievements[2].
-                _achievementBonusWindow.CurrencyValue = ProgressSystem.CurrencyConfig.Achievements[temp.Value - 1];
-                _cachedAchievements.Remove(temp.Key);
+                _achievementBonusWindow.CurrencyValue = ProgressSystem.CurrencyConfig.Achievements[entry.Value - 1];
+                _cachedAchievements.Remove(entry.Key);
 
                 UI.ShowWindow(_achievementBonusWindow, false);
             }

@@ -32,13 +32,13 @@ public class UIPuzzleBonus : MonoBehaviour
     protected void OnEnable()
     {
         PuzzlesSystem.PuzzleCompleteEvent += PuzzlesSystem_PuzzleCompleteEvent;
-        UISystem.ShowScreenEvent += Instance_ShowScreenEvent;
+        UISystem.ShowScreenEvent += UISystem_ShowScreenEvent;
     }
 
     protected void OnDisable()
     {
         PuzzlesSystem.PuzzleCompleteEvent -= PuzzlesSystem_PuzzleCompleteEvent;
-        UISystem.ShowScreenEvent -= Instance_ShowScreenEvent;
+        UISystem.ShowScreenEvent -= UISystem_ShowScreenEvent;
     }
 
     public static void ShowBonusWindow()
@@ -57,7 +57,7 @@ public class UIPuzzleBonus : MonoBehaviour
         ProcessPuzzleWindow();
     }
 
-    private void Instance_ShowScreenEvent(BaseScreen screen)
+    private void UISystem_ShowScreenEvent(BaseScreen screen)
     {
         ProcessPuzzleWindow();
     }

@@ -141,11 +141,10 @@ public class UISystem : MonoBehaviour
 
 		// Falls back to a scene-wide search by GameObject name; a match without BaseWindow gives
 		// null.
-		var obj = GameObject.Find(window);
-		if (obj != null)
+		var windowObject = GameObject.Find(window);
+		if (windowObject != null)
 		{
-			var b = obj.GetComponent<BaseWindow>();
-			return ShowWindow(b, false);
+			return ShowWindow(windowObject.GetComponent<BaseWindow>(), false);
 		}
 
 		return null;
@@ -173,11 +172,10 @@ public class UISystem : MonoBehaviour
 				return baseScreen;
 		}
 
-		var obj = GameObject.Find(screen);
-		if (obj != null)
+		var screenObject = GameObject.Find(screen);
+		if (screenObject != null)
 		{
-			var b = obj.GetComponent<BaseScreen>();
-			return b;
+			return screenObject.GetComponent<BaseScreen>();
 		}
 
 		return null;

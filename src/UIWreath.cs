@@ -32,19 +32,19 @@ public class UIWreath : MonoBehaviour
 			return;
 		}
 
-		bool enabled = false;
+		bool anyShown = false;
 		// Walks from the highest threshold down, so only the highest wreath the value reaches is
 		// shown.
 		for (int i = _wreaths.Length - 1; i >= 0; --i) {
 			if (_wreaths[i] == null) continue;
-			var gameHighScore = !enabled && Value >= _indexesConfig.Values[i];
-			_wreaths[i].gameObject.SetActive(gameHighScore);
+			var show = !anyShown && Value >= _indexesConfig.Values[i];
+			_wreaths[i].gameObject.SetActive(show);
 
-			if (!enabled && Value >= _indexesConfig.Values[i]) {
-				enabled = true;
+			if (!anyShown && Value >= _indexesConfig.Values[i]) {
+				anyShown = true;
 			}
 
-			if (gameHighScore && Application.isPlaying) {
+			if (show && Application.isPlaying) {
 				var sequence = _wreaths[i].gameObject.GetComponent<AnimationSequence>();
 				if (sequence != null) {
 					sequence.Play();
