@@ -8,8 +8,8 @@ public class UIPlatform : MonoBehaviour
     
 	public void OnEnable()
 	{
-		// OnEnable also runs for a disabled component being re-enabled; this guards calls made
-		// otherwise.
+		// Unity sends OnEnable only to an enabled component, so this guards a direct call made
+		// while it is disabled.
 		if (!enabled) return;
         
 		if (AApplication.IsTouch())

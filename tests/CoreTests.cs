@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The project's own pieces outside the games: sequences, the character's mood, and the slips
-/// mended in the screens and the engine's rules.
+/// The project's own pieces outside the games: sequences, the character's mood, the rate window,
+/// the daily training, and the progress, tournament, character and news screens.
 /// </summary>
 public class CoreTests
 {

@@ -56,7 +56,7 @@ public static class TestData
         return null;
     }
 
-    /// <summary>Loads a prefab written for a test, in the prefab format of DESIGN.md.</summary>
+    /// <summary>Loads a prefab written for a test, in the prefab format Resources reads.</summary>
     public static GameObject Prefab(string name, string json)
     {
         var dir = Path.Combine(AppContext.BaseDirectory, "Resources", "Test");

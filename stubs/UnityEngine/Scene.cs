@@ -230,7 +230,7 @@ namespace UnityEngine
                         if (co.Ready(endOfFrame)) co.Step();
         }
 
-        /// <summary>Sends OnApplicationQuit to every behaviour and empties the scene.</summary>
+        /// <summary>Sends OnApplicationQuit to every behaviour.</summary>
         internal static void Quit()
         {
             foreach (var mb in Behaviours(AllObjects())) Call(mb, "OnApplicationQuit");
