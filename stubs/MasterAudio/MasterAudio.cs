@@ -1,5 +1,5 @@
 // Stand-in for the MasterAudio plug-in (DarkTonic.MasterAudio), an audio device: nothing is heard.
-// It keeps and logs what it is told: the sounds played, the buses' and playlists' mute states.
+// It logs the sounds played and keeps and logs the buses' and playlists' mute states.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,11 +13,6 @@ namespace DarkTonic.MasterAudio
         public bool isMuted;
     }
 
-    public class PlaySoundResult
-    {
-        public bool SoundPlayed;
-    }
-
     [AttributeUsage(AttributeTargets.Field)]
     public class SoundGroupAttribute : PropertyAttribute { }
 
@@ -27,19 +22,13 @@ namespace DarkTonic.MasterAudio
 
         public List<GroupBus> groupBuses = new List<GroupBus>();
 
-        /// <summary>The sound groups played, in order.</summary>
-        public static readonly List<string> Played = new List<string>();
-
         void Awake() { _instance = this; }
 
         public static List<GroupBus> GroupBuses { get { return _instance != null ? _instance.groupBuses : new List<GroupBus>(); } }
 
-        public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1, float? pitch = null, float delaySoundTime = 0,
-            string variationName = null, bool isChaining = false, bool isSingleSubscribedPlay = false)
+        public static void PlaySound(string sType)
         {
             Debug.Log("MasterAudio: play " + sType);
-            Played.Add(sType);
-            return new PlaySoundResult { SoundPlayed = true };
         }
 
         public static void MuteBus(string busName) { SetMuted(busName, true); }
@@ -58,13 +47,10 @@ namespace DarkTonic.MasterAudio
     {
         public enum PlaylistStates { NotInScene = 0, Stopped = 1, Playing = 2, Paused = 3, Crossfading = 4 }
 
-        public static readonly List<PlaylistController> Instances = new List<PlaylistController>();
-
         public PlaylistStates PlaylistState { get; private set; }
         public bool isMuted;
 
-        void Awake() { PlaylistState = PlaylistStates.Stopped; Instances.Add(this); }
-        void OnDestroy() { Instances.Remove(this); }
+        void Awake() { PlaylistState = PlaylistStates.Stopped; }
 
         public void PlayNextSong() { PlaylistState = PlaylistStates.Playing; Debug.Log("MasterAudio: playlist " + name + " plays"); }
         public void MutePlaylist() { isMuted = true; Debug.Log("MasterAudio: playlist " + name + " muted"); }

@@ -4,13 +4,11 @@ using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
 {
-    public GameObject anchorTarget;
-
     public Transform cachedTransform { get { return transform; } }
     public abstract float alpha { get; set; }
 
-    /// <summary>Keeps the object it is anchored to; there is no layout to update.</summary>
-    public void SetAnchor(GameObject go, int left, int bottom, int right, int top) { anchorTarget = go; }
+    /// <summary>There is no layout to update.</summary>
+    public void SetAnchor(GameObject go, int left, int bottom, int right, int top) { }
 }
 
 public class UIWidget : UIRect

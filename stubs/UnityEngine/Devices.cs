@@ -12,11 +12,7 @@ namespace UnityEngine
         public bool enabled { get { return _enabled; } set { _enabled = value; } }
     }
 
-    public class BoxCollider : Collider
-    {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
-    }
+    public class BoxCollider : Collider { }
 
     /// <summary>Plays a clip by name for its length (serialized per clip, default 0.5 s).</summary>
     public sealed class Animation : Behaviour
@@ -49,11 +45,10 @@ namespace UnityEngine
         public bool isPlaying { get { return _playing != null && Time.time < _end && gameObject.activeInHierarchy; } }
     }
 
-    /// <summary>Keeps the last trigger it was given.</summary>
+    /// <summary>Takes triggers; nothing is animated.</summary>
     public sealed class Animator : Behaviour
     {
-        public string LastTrigger { get; private set; }
-        public void SetTrigger(string name) { LastTrigger = name; }
+        public void SetTrigger(string name) { }
     }
 
     public sealed class AudioClip : Object
@@ -134,7 +129,6 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public RenderTexture targetTexture;
         public void Render() { }
 
         /// <summary>A point on the screen, in pixels, as a fraction of the screen.</summary>

@@ -14,7 +14,6 @@ namespace UnityEngine
         private readonly Transform _transform;
 
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
 

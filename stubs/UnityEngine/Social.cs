@@ -36,17 +36,14 @@ namespace UnityEngine
             {
                 Scene.NextFrame(() =>
                 {
-                    authenticated = !SignInFails;
-                    Debug.Log("Social: sign-in " + (authenticated ? "of " + userName : "failed"));
+                    authenticated = true;
+                    Debug.Log("Social: sign-in of " + userName);
                     callback(authenticated);
                 });
             }
         }
 
         static readonly LocalPlayer _player = new LocalPlayer();
-
-        /// <summary>For a test's own call: the next sign-ins fail.</summary>
-        public static bool SignInFails;
 
         /// <summary>For a test's own call: the next achievement reports fail, as on a network error.</summary>
         public static bool ReportFails;
