@@ -80,7 +80,8 @@ public class ServicesTests
     public void ASecondDeviceSignedInAsTheSamePlayerGetsItsProgress()
     {
         var first = ScreenRun.Player(m => { m.Dalitons = 500; ScreenRun.Played(m, 0.5f, "Game_1_2_1_1"); });
-        // The first device stays past the delayed upload, which raises the record's token above a new device's.
+        // The first device stays past the delayed upload, which raises the record's token above a new
+        // device's.
         var shown = ScreenRun.Launch(first, "wait 4");
         first.Quit();
         var second = new PlayerRun();

@@ -24,7 +24,7 @@ namespace Games.Game_1_2_1_10
             string[,] grid = base.Load(csv);
 
             // The first four rows are headers; column D (index 3) holds the item count.
-            int offset = 4;
+            int offset = StagesOffset;
             
             // GetUpperBound is the last index, so the final grid row is not read as a stage.
             int stages = grid.GetUpperBound(1) - offset;

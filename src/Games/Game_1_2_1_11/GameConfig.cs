@@ -30,7 +30,7 @@ namespace Games.Game_1_2_1_11
 
             // Four header rows come first; the values sit in columns D, E and F (indexes 3, 4 and
             // 5).
-            int offset = 4;
+            int offset = StagesOffset;
             
             // GetUpperBound is the last index, so the final grid row is not read as a stage.
             int stages = grid.GetUpperBound(1) - offset;

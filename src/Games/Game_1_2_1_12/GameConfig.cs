@@ -24,7 +24,7 @@ namespace Games.Game_1_2_1_12
             var data = base.Load(csv);
 
             // Stage rows start at sheet row index 4; rows before that are headers.
-            var position = 4;
+            var position = StagesOffset;
             var count = (data.GetUpperBound(1) - position);
             Stages = new GameStageConfig[count];
 

@@ -25,7 +25,7 @@ namespace Games.Game_1_2_1_4
         {
             var lines = base.Load(csv);
 
-            var levelOffset = 4;
+            var levelOffset = StagesOffset;
             // Rows before index 4 are headers; GetUpperBound gives the last index, so with upper
             // bound 9 the stages are rows 4 to 8, five in all.
             var levelCount = lines.GetUpperBound(1) - levelOffset;

@@ -32,7 +32,7 @@ namespace Games.Game_1_2_1_5
         {
             var lines = base.Load(csv);
 
-            var levelOffset = 4;
+            var levelOffset = StagesOffset;
             // Rows before index 4 are headers; GetUpperBound gives the last index, so upper bound
             // 9 gives five stages.
             var levelCount = lines.GetUpperBound(1) - levelOffset;

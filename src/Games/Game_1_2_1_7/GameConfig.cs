@@ -24,7 +24,7 @@ namespace Games.Game_1_2_1_7
         {
             var data = base.Load(csv);
 
-            var position = 4;
+            var position = StagesOffset;
             // The stage count is the upper row index minus the 4 header rows.
             var count = (data.GetUpperBound(1) - position);
             Stages = new GameStageConfig[count];

@@ -25,7 +25,7 @@ namespace Games.Game_1_2_1_8
             var points = base.Load(csv);
             // The first 4 sheet rows are headers. GetUpperBound returns the last row index, so
             // with rows 0..9 there are 5 stages, read from rows 4..8.
-            int offset = 4;
+            int offset = StagesOffset;
             int stagesCount = points.GetUpperBound(1) - offset;
 
             // Stages

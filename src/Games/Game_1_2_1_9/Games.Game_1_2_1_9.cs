@@ -26,7 +26,7 @@ namespace Games.Game_1_2_1_9
         public override string[,] Load(string csv)
         {
             var points = base.Load(csv);
-            int offset = 4;
+            int offset = StagesOffset;
             int stagesCount = points.GetUpperBound(1) - offset;
 
             // Stages
